@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+
+namespace DalbeNix.Core.DesignPatterns
+{
+    /// <summary>
+    /// Only classes can carry this, and only once each.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class SingletonAttribute : Attribute
+    {
+        public enum DontDestroyOnLoadMode
+        {
+            Enable,
+            Disable
+        }
+        
+        public enum MultipleInstanceMode
+        {
+            Replace,
+            Ignore,
+        }
+        
+        public enum AutoCreateMode
+        {
+            Enable,
+            Disable,
+        }
+        
+        public enum DestroyMode
+        {
+            Component,
+            GameObject,
+        }
+        
+        /// <summary>
+        /// Each property reads its enum's first member unless a field is assigned, because enum
+        /// fields default to zero.
+        /// </summary>
+        private DontDestroyOnLoadMode dontDestroyOnLoad;
+        private MultipleInstanceMode multipleInstance;
+        private AutoCreateMode autoCreate;
+        private DestroyMode destroy;
+
+        public DontDestroyOnLoadMode DontDestroyOnLoad => dontDestroyOnLoad;
+        public MultipleInstanceMode MultipleInstance => multipleInstance;
+        public AutoCreateMode AutoCreate => autoCreate;
+        public DestroyMode Destroy => destroy;
+    }
+}

@@ -1,0 +1,74 @@
+using DalbeNix.Core.DesignPatterns;
+using System;
+using UnityEngine;
+
+namespace DalbeNix.Core.Helpers
+{
+    /// <summary>
+    /// Allows you to manage the App version and know if the version has been updated
+    /// </summary>
+    [ScriptExecutionOrder(-1)]
+    public class AppVersion : SingletonAutoInitialize<AppVersion>
+    {
+        /// <summary>
+        /// The last version of the app before the player update it
+        /// </summary>
+        private static string previousVersion;
+
+        /// <summary>
+        /// The current version of the app
+        /// </summary>
+        private static string currentVersion;
+
+        /// <summary>
+        /// Method triggered when the app version has been updated
+        /// </summary>
+        protected Action<string, string> whenUpdated = delegate { };
+
+        /// <summary>
+        /// Method triggered when the app version has been updated
+        /// </summary>
+        /// <param name="_whenUpdated">The method triggered when the app version is updated</param>
+        public void WhenUpdated(Action<string, string> _whenUpdated)
+        {
+            // Replaces any earlier handler rather than adding to it. Passing null makes the call
+            // in Awake throw when an update is detected.
+            whenUpdated = _whenUpdated;
+        }
+
+        /// <inheritdoc/>
+        protected override void Awake()
+        {
+            currentVersion = Application.version;
+            // A null previous version differs from any real version, so it counts as an update.
+            hasBeenUpdated = previousVersion != currentVersion;
+            if (hasBeenUpdated)
+            {
+                Debug.Log($"[AppVersion] Version has been updated from {previousVersion} to {currentVersion}");
+                // The handler fires only here, before base.Awake. A handler set after this Awake
+                // misses the current launch.
+                whenUpdated(previousVersion, currentVersion);
+            }
+
+            base.Awake();
+        }
+
+        #region Properties/Fields
+
+        /// <summary>
+        /// Is true when the app version has been updated. 
+        /// </summary>
+        private static bool hasBeenUpdated;
+
+        #endregion
+
+        #region Singleton
+
+        /// <summary>
+        /// True once the version manager has been initialized
+        /// </summary>
+        private static bool isInitialized = false;
+
+        #endregion
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+namespace DalbeNix.LevelManager.Levels
+{
+    /// <summary>
+    /// Represents a loaded level in the game and its activation state.
+    /// </summary>
+    public abstract class Level : MonoBehaviour
+    {
+        /// <summary>
+        /// The data associated with this level.
+        /// </summary>
+        public LevelData LevelData { get; internal set; }
+
+        /// <summary>
+        /// The root game objects in the level hierarchy.
+        /// </summary>
+        public GameObject[] RootGameObjects { get; internal set; }
+
+        /// <summary>
+        /// Indicates whether the level is currently active.
+        /// </summary>
+        public bool IsActivated { get; private set; }
+
+        /// <summary>
+        /// Sets the activation state of the level.
+        /// </summary>
+        /// <param name="value"> The new activation state. </param>
+        public void SetActive(bool value)
+        {
+            if (IsActivated == value)
+                return;
+
+            IsActivated = value;
+
+            if (!value)
+            {
+                gameObject.SetActive(false);
+                return;
+            }
+
+            gameObject.SetActive(true);
+        }
+    }
+}

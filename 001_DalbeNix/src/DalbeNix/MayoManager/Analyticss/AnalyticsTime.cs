@@ -1,0 +1,31 @@
+using DalbeNix.Core.DesignPatterns;
+using System;
+using UnityEngine;
+
+namespace DalbeNix.MayoManager.Analyticss
+{
+    public class AnalyticsTime : SingletonAutoInitialize<AnalyticsTime>
+    {
+        protected DateTime previousDateTimeNow = default;
+        protected TimeSpan timeSpan = default;
+        protected float sessionPlaytime = 0.0f;
+
+        public float SessionPlaytime { get { return this.sessionPlaytime; } }
+
+        protected void Start()
+        {
+            this.previousDateTimeNow = DateTime.Now;
+        }
+
+        protected void Update()
+        {
+            var dateTimeNow = DateTime.Now;
+
+            this.timeSpan = dateTimeNow - this.previousDateTimeNow;
+
+            this.sessionPlaytime += (float)this.timeSpan.TotalSeconds;
+
+            this.previousDateTimeNow = dateTimeNow;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Fitter : MonoBehaviour
+{
+	public RectTransform self;
+
+	private void Update()
+	{
+	}
+}

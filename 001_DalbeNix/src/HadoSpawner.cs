@@ -1,0 +1,11 @@
+using UnityEngine;
+using DalbeNix;
+
+public class HadoSpawner : MonoBehaviour
+{
+    public GameObject HadoPrefab;
+    public void Spawn()
+    {
+        
+    }
+}
