@@ -7,4 +7,9 @@ namespace DalbeNix.Core.Attributes;
 public sealed class ScriptExecutionOrderAttribute : System.Attribute
 {
 	public readonly int ExecutionOrder;
+
+	public ScriptExecutionOrderAttribute(int executionOrder)
+	{
+		ExecutionOrder = executionOrder;
+	}
 }

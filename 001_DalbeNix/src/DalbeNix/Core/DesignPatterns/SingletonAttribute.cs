@@ -42,6 +42,17 @@ namespace DalbeNix.Core.DesignPatterns
         private AutoCreateMode autoCreate;
         private DestroyMode destroy;
 
+        public SingletonAttribute(bool _dontDestroyOnLoad = true,
+            MultipleInstanceMode _multipleInstance = MultipleInstanceMode.Replace,
+            AutoCreateMode _autoCreate = AutoCreateMode.Enable,
+            DestroyMode _destroy = DestroyMode.Component)
+        {
+            dontDestroyOnLoad = _dontDestroyOnLoad ? DontDestroyOnLoadMode.Enable : DontDestroyOnLoadMode.Disable;
+            multipleInstance = _multipleInstance;
+            autoCreate = _autoCreate;
+            destroy = _destroy;
+        }
+
         public DontDestroyOnLoadMode DontDestroyOnLoad => dontDestroyOnLoad;
         public MultipleInstanceMode MultipleInstance => multipleInstance;
         public AutoCreateMode AutoCreate => autoCreate;

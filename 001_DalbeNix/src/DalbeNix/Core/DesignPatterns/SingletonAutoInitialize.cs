@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using DalbeNix.Core.Attributes;
 
 namespace DalbeNix.Core.DesignPatterns
 {

@@ -1,6 +1,7 @@
 using DalbeNix.Core.DesignPatterns;
 using System;
 using UnityEngine;
+using DalbeNix.Core.Attributes;
 
 namespace DalbeNix.Core.Helpers
 {
@@ -14,6 +15,11 @@ namespace DalbeNix.Core.Helpers
         /// The last version of the app before the player update it
         /// </summary>
         private static string previousVersion;
+
+        /// <summary>
+        /// The PlayerPrefs key that keeps the version of the last launch
+        /// </summary>
+        private const string PreviousVersionKey = "AppVersion.previousVersion";
 
         /// <summary>
         /// The current version of the app
@@ -40,6 +46,7 @@ namespace DalbeNix.Core.Helpers
         protected override void Awake()
         {
             currentVersion = Application.version;
+            previousVersion = PlayerPrefs.GetString(PreviousVersionKey, null);
             // A null previous version differs from any real version, so it counts as an update.
             hasBeenUpdated = previousVersion != currentVersion;
             if (hasBeenUpdated)
@@ -49,6 +56,8 @@ namespace DalbeNix.Core.Helpers
                 // misses the current launch.
                 whenUpdated(previousVersion, currentVersion);
             }
+
+            PlayerPrefs.SetString(PreviousVersionKey, currentVersion);
 
             base.Awake();
         }

@@ -1,5 +1,6 @@
 using DalbeNix.Core.DesignPatterns;
 using UnityEngine;
+using DalbeNix.Core.Attributes;
 using DalbeNix.Core.Extensions;
 
 namespace DalbeNix.Core.Helpers
@@ -46,6 +47,22 @@ namespace DalbeNix.Core.Helpers
         void Update()
         {
             Manage();
+        }
+
+        /// <summary>
+        /// Reads the screen: the aspect ratio (height over width), raising OnRatioChanged when it
+        /// changes, and the downscale of the rendered width from the native one.
+        /// </summary>
+        static void Manage()
+        {
+            b_ratio = Screen.currentResolution.width > 0 ? (float)Screen.width / Screen.currentResolution.width : 1f;
+
+            float newRatio = (float)Screen.height / Screen.width;
+            if (!Mathf.Approximately(newRatio, ratio))
+            {
+                ratio = newRatio;
+                OnRatioChanged();
+            }
         }
     }
 }

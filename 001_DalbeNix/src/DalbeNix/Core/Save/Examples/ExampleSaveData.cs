@@ -10,7 +10,7 @@ namespace DalbeNix.Core.Save.Examples
         public string playerName;
         public List<Level> levels;
 
-        public void CreateDefault()
+        public override ExampleSaveData CreateDefault()
         {
             score = 0;
             playerName = ExampleSaveManager.placeholderPlayerName;
@@ -25,6 +25,8 @@ namespace DalbeNix.Core.Save.Examples
                 newLevel.duration = 0;
                 levels.Add(newLevel);
             }
+
+            return this;
         }
 
         /// <summary>

@@ -1,0 +1,90 @@
+// Stand-in for the Unity engine (UnityEngine): animation curves (Hermite keys, clamped at the ends)
+// and the Animator, which keeps the parameters it is given.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Keyframe
+    {
+        public float time;
+        public float value;
+        public float inTangent;
+        public float outTangent;
+
+        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
+
+        public Keyframe(float time, float value, float inTangent, float outTangent)
+        {
+            this.time = time;
+            this.value = value;
+            this.inTangent = inTangent;
+            this.outTangent = outTangent;
+        }
+    }
+
+    [Serializable]
+    public partial class AnimationCurve
+    {
+        [SerializeField] private Keyframe[] m_Keys;
+
+        public AnimationCurve(params Keyframe[] keys) { m_Keys = keys ?? new Keyframe[0]; }
+
+        public Keyframe[] keys { get => (Keyframe[])m_Keys.Clone(); set => m_Keys = value; }
+        public int length => m_Keys.Length;
+
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            float tangent = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
+        }
+
+        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
+            new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+
+        public float Evaluate(float time)
+        {
+            if (m_Keys.Length == 0) return 0f;
+            if (time <= m_Keys[0].time) return m_Keys[0].value;
+            var last = m_Keys[m_Keys.Length - 1];
+            if (time >= last.time) return last.value;
+            for (int i = 0; i < m_Keys.Length - 1; i++)
+            {
+                Keyframe a = m_Keys[i], b = m_Keys[i + 1];
+                if (time > b.time) continue;
+                float dt = b.time - a.time;
+                if (dt <= 0f) return b.value;
+                float t = (time - a.time) / dt, t2 = t * t, t3 = t2 * t;
+                return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * dt * a.outTangent
+                       + (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * dt * b.inTangent;
+            }
+            return last.value;
+        }
+    }
+
+    /// <summary>Keeps the parameters and triggers it receives; no clip is played.</summary>
+    public partial class Animator : Behaviour
+    {
+        private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+
+        public float speed { get; set; } = 1f;
+
+        /// <summary>The triggers set so far, in order (a played animation's name).</summary>
+        public List<string> Triggers { get; } = new List<string>();
+
+        public void SetTrigger(string name)
+        {
+            parameters[name] = true;
+            Triggers.Add(name);
+        }
+
+        public void ResetTrigger(string name) => parameters.Remove(name);
+        public void SetBool(string name, bool value) => parameters[name] = value;
+        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
+        public void SetFloat(string name, float value) => parameters[name] = value;
+        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
+        public void SetInteger(string name, int value) => parameters[name] = value;
+        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
+    }
+}
