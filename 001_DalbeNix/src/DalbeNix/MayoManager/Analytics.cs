@@ -76,7 +76,7 @@ namespace DalbeNix.MayoManager
 
             public void ProgressionStart()
             {
-                this.sessionPlaytimeStart = AnalyticsTime.GetInstance().SessionPlaytime;
+                this.sessionPlaytimeStart = AnalyticsTime.Instance.SessionPlaytime;
             }
 
             public void ProgressionComplete()
@@ -91,7 +91,7 @@ namespace DalbeNix.MayoManager
 
             protected void ProgressionTime()
             {
-                var value = AnalyticsTime.GetInstance().SessionPlaytime - this.sessionPlaytimeStart;
+                var value = AnalyticsTime.Instance.SessionPlaytime - this.sessionPlaytimeStart;
 #if _DEBUG
                 Debug.Log("Progression time:" + value);
 #endif
@@ -164,7 +164,7 @@ namespace DalbeNix.MayoManager
                 }
                 public void ProgressionStart()
                 {
-                    this.sessionPlaytimeStart = AnalyticsTime.GetInstance().SessionPlaytime;
+                    this.sessionPlaytimeStart = AnalyticsTime.Instance.SessionPlaytime;
                 }
 
                 public void ProgressionComplete()
