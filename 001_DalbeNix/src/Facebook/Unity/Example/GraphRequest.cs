@@ -11,14 +11,40 @@ internal class GraphRequest : MenuBase
 
 	protected override void GetGui()
 	{
+		if (Button("Get Profile Photo"))
+		{
+			FB.API("/me/picture", HttpMethod.GET, ProfilePhotoCallback);
+		}
+		if (Button("Take and Upload Screenshot"))
+		{
+			StartCoroutine(TakeScreenshot());
+		}
+		apiQuery = TextField("Request", apiQuery);
+		if (Button("Call Graph API"))
+		{
+			FB.API(apiQuery, HttpMethod.GET, HandleResult);
+		}
+		if (profilePic != null)
+		{
+			Picture(profilePic);
+		}
 	}
 
 	private void ProfilePhotoCallback(IGraphResult result)
 	{
+		if (string.IsNullOrEmpty(result.Error) && result.Texture != null)
+		{
+			profilePic = result.Texture;
+		}
+		HandleResult(result);
 	}
 
 	private System.Collections.IEnumerator TakeScreenshot()
 	{
-		return null;
+		yield return new UnityEngine.WaitForEndOfFrame();
+		UnityEngine.Texture2D screenshot = UnityEngine.ScreenCapture.CaptureScreenshotAsTexture();
+		UnityEngine.WWWForm form = new UnityEngine.WWWForm();
+		form.AddBinaryData("image", screenshot.EncodeToPNG(), "Screenshot.png");
+		FB.API("me/photos", HttpMethod.POST, HandleResult, form);
 	}
 }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace Facebook.Unity.Example;
 
 /// <summary>
@@ -11,9 +9,15 @@ internal class Pay : MenuBase
 
 	protected override void GetGui()
 	{
+		payProduct = TextField("Product", payProduct);
+		if (Button("Call Pay"))
+		{
+			CallFBPay();
+		}
 	}
 
 	private void CallFBPay()
 	{
+		FB.Canvas.Pay(payProduct, HandleResult);
 	}
 }
