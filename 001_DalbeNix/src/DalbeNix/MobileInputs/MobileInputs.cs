@@ -54,7 +54,7 @@ namespace DalbeNix.MobileInputs
 			}
 			public float Angle()
 			{
-				float angle = (float)(Math.Atan2((end.y - start.y), (end.x - start.x)) * 180 / Math.PI + 90);
+				float angle = (float)(Math.Atan2((start.y - end.y), (end.x - start.x)) * 180 / Math.PI + 90);
 				if (angle < 0)
 					angle = 360F - (float)(Math.Abs(angle) % 360);
 				return angle;
@@ -121,6 +121,8 @@ namespace DalbeNix.MobileInputs
 					float length = Vector2.Distance(swipe.start, mousePosition);
 					if (length >= swipeMinLength)
 						Up(mousePosition);
+					else
+						onTap?.Invoke(mousePosition);
 				}
 			}
 		}

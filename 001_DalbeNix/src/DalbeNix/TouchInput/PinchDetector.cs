@@ -9,6 +9,29 @@ namespace DalbeNix.TouchInput
 		{
 			PinchDetector.turnAngleDelta = 0f;
 			PinchDetector.pinchDistance = PinchDetector.pinchDistanceDelta = 0f;
+			if (Input.touchCount < 2)
+			{
+				return;
+			}
+			Touch touch = Input.GetTouch(0);
+			Touch touch2 = Input.GetTouch(1);
+			Vector2 vector = touch.position - touch.deltaPosition;
+			Vector2 vector2 = touch2.position - touch2.deltaPosition;
+			// Distance and angle between the two fingers, each against the frame before; a change
+			// under its threshold counts as none.
+			PinchDetector.pinchDistance = Vector2.Distance(touch.position, touch2.position);
+			float num = PinchDetector.pinchDistance - Vector2.Distance(vector, vector2);
+			if (Mathf.Abs(num) > minPinchDistance)
+			{
+				PinchDetector.pinchDistanceDelta = num * pinchRatio;
+			}
+			PinchDetector.turnAngle = PinchDetector.Angle(touch.position, touch2.position);
+			// Wrapped into -pi..pi, so that crossing the 0 / 2 pi line is a small turn.
+			float num2 = Mathf.Repeat(PinchDetector.turnAngle - PinchDetector.Angle(vector, vector2) + 3.1415927f, 6.2831855f) - 3.1415927f;
+			if (Mathf.Abs(num2) > minTurnAngle)
+			{
+				PinchDetector.turnAngleDelta = num2 * pinchTurnRatio;
+			}
 		}
 
 		private static float Angle(Vector2 pos1, Vector2 pos2)
