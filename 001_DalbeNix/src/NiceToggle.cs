@@ -47,21 +47,37 @@ public class NiceToggle : MonoBehaviour
 
 	public void Update()
 	{
+		p = Mathf.MoveTowards(p, value ? 1f : 0f, 4f * Time.unscaledDeltaTime);
+		Refresh();
 	}
 
 	public void Teleport()
 	{
+		p = value ? 1f : 0f;
+		Refresh();
 	}
 
 	public void Refresh()
 	{
+		offset = (backRT.rect.width - centerRT.rect.width) / 2f;
+		position = Mathf.Lerp(-offset, offset, p);
+		centerRT.anchoredPosition = new Vector2(position, centerRT.anchoredPosition.y);
+		backColor = Color.Lerp(falseSet.backColor, trueSet.backColor, p);
+		textColor = Color.Lerp(falseSet.textColor, trueSet.textColor, p);
+		backImage.color = backColor;
+		text.color = textColor;
+		text.text = value ? trueSet.text : falseSet.text;
 	}
 
 	public void Initialize(bool b)
 	{
+		value = b;
+		Teleport();
 	}
 
 	public void Press()
 	{
+		value = !value;
+		pressed?.Invoke(value);
 	}
 }

@@ -1,5 +1,3 @@
-using DalbeNix.Core.MonoBehs;
-using DalbeNix.Core.Utils;
 using UnityEngine;
 
 /// <summary>
