@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DalbeNix.Core.Extensions;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace DalbeNix.AudioManager
 {
@@ -76,12 +75,14 @@ namespace DalbeNix.AudioManager
                 ResetShuffle();
             
             AudioClip randomAudioClip;
-            var randomIndex = Random.Range(0, _availableAudioClips.Count);
             do
             {
+                var randomIndex = Random.Range(0, _availableAudioClips.Count);
                 randomAudioClip = _availableAudioClips[randomIndex];
-            } while (randomAudioClip == _previousAudioClip);
+            } while (randomAudioClip == _previousAudioClip && _availableAudioClips.Count > 1);
 
+            _availableAudioClips.Remove(randomAudioClip);
+            _previousAudioClip = randomAudioClip;
             return randomAudioClip;
         }
         #endregion

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DalbeNix.Core.DesignPatterns;
-using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
 
 namespace DalbeNix.AudioManager
 {
@@ -276,9 +273,9 @@ namespace DalbeNix.AudioManager
 
         private bool TryGetAvailableAudioObject(out AudioObject pAudioObject)
         {
-            if (_allAudioObjects.Find(obj => obj.currentAudioData == null && obj.GetComponent<AudioSource>().clip != null))
+            if (_allAudioObjects.Find(obj => obj.currentAudioData == null))
             {
-                pAudioObject = _allAudioObjects.Find(obj => obj.currentAudioData == null && obj.GetComponent<AudioSource>().clip != null);
+                pAudioObject = _allAudioObjects.Find(obj => obj.currentAudioData == null);
                     return true;
             }
             pAudioObject = null;

@@ -48,7 +48,7 @@ namespace DalbeNix.AudioManager
             
             currentAudioData = pAudioData;
 
-            _audioSource.clip = pAudioData.GetAudioClipInOrder();
+            _audioSource.clip = pAudioData.GetAudioClip();
             
             _audioSource.pitch = pPitch == 999 ? pAudioData.pitch : pPitch;
             _audioSource.spatialBlend = pAudioData.spatialBlend;
@@ -67,7 +67,7 @@ namespace DalbeNix.AudioManager
         {
             if (_audioSource.clip == null && currentAudioData != null)
             {
-                _audioSource.clip = currentAudioData.GetAudioClipInOrder();
+                _audioSource.clip = currentAudioData.GetAudioClip();
                 
                 Play(currentAudioData, pVolume, pPitch);
             }
