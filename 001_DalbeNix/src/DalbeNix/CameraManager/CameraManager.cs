@@ -39,7 +39,7 @@ namespace DalbeNix.CameraManager
         {
             get { return this.currentManagedCamera; }
         }
-        protected List<ManagedCamera> managedCameras;
+        protected List<ManagedCamera> managedCameras = new List<ManagedCamera>();
         public List<ManagedCamera> ManagedCamera
         {
             get { return this.managedCameras; }
@@ -91,15 +91,15 @@ namespace DalbeNix.CameraManager
 		{
 			if (this.currentTransition != null)
 			{
-				if (this.currentManagedCamera != null && (_updateDurationType == DalbeNix.CameraManager.Transition.UpdateDurationTypes.Both || _updateDurationType == DalbeNix.CameraManager.Transition.UpdateDurationTypes.ToTheSelectedCameraOnly) && this.currentManagedCamera.CinemachineVirtualCamera != null)
+				if (this.currentManagedCamera is ManagedVirtualCamera managedVirtualCamera && (_updateDurationType == DalbeNix.CameraManager.Transition.UpdateDurationTypes.Both || _updateDurationType == DalbeNix.CameraManager.Transition.UpdateDurationTypes.ToTheSelectedCameraOnly) && managedVirtualCamera.CinemachineVirtualCamera != null)
 				{
-					this.currentManagedCamera.CinemachineVirtualCamera.m_Transitions.m_OnCameraLive.m_Time = _duration;
+					managedVirtualCamera.CinemachineVirtualCamera.m_Transitions.m_OnCameraLive.m_Time = _duration;
 				}
-				if (this.currentTransition.CinemachineBlendListCamera != null && this.currentTransition.CinemachineBlendListCamera.m_Instructions != null && (_updateDurationType == DalbeNix.CameraManager.Transition.UpdateDurationTypes.Both || _updateDurationType == DalbeNix.CameraManager.Transition.UpdateDurationTypes.ToTheEntireSequenceOnly))
+				if (this.currentManagedCamera is ManagedBlendListCamera managedBlendListCamera && managedBlendListCamera.CinemachineBlendListCamera != null && managedBlendListCamera.CinemachineBlendListCamera.m_Instructions != null && (_updateDurationType == DalbeNix.CameraManager.Transition.UpdateDurationTypes.Both || _updateDurationType == DalbeNix.CameraManager.Transition.UpdateDurationTypes.ToTheEntireSequenceOnly))
 				{
-					for (int i = 0; i < this.currentTransition.CinemachineBlendListCamera.m_Instructions.Length; i++)
+					for (int i = 0; i < managedBlendListCamera.CinemachineBlendListCamera.m_Instructions.Length; i++)
 					{
-						this.currentTransition.CinemachineBlendListCamera.m_Instructions[i].m_Blend.m_Time = _duration;
+						managedBlendListCamera.CinemachineBlendListCamera.m_Instructions[i].m_Blend.m_Time = _duration;
 					}
 				}
 			}
@@ -119,7 +119,7 @@ namespace DalbeNix.CameraManager
 		{
 			if (_managedCamera != null)
 			{
-				this.Transition(_managedCamera, this.defaultTransition.SetDuration(_duration), _callback);
+				this.Transition(_managedCamera, DalbeNix.CameraManager.Transition.Create(_duration, this.defaultTransition.Style), _callback);
 			}
 		}
 
@@ -127,7 +127,7 @@ namespace DalbeNix.CameraManager
 		{
 			if (_managedCamera != null)
 			{
-				this.Transition(_managedCamera, this.defaultTransition.SetDuration(_duration).SetStyle(_style), _callback);
+				this.Transition(_managedCamera, DalbeNix.CameraManager.Transition.Create(_duration, _style), _callback);
 			}
 		}
 
@@ -135,7 +135,7 @@ namespace DalbeNix.CameraManager
 		{
 			if (_managedCamera != null)
 			{
-				this.Transition(_managedCamera, this.defaultTransition.SetDuration(_duration).SetCustomCurve(_curve), _callback);
+				this.Transition(_managedCamera, DalbeNix.CameraManager.Transition.Create(_duration, _curve), _callback);
 			}
 		}
 
@@ -189,7 +189,7 @@ namespace DalbeNix.CameraManager
 
 		protected float DurationFromSpeed(ManagedCamera _managedCamera, float _speed, float _maxDuration)
 		{
-			float num = (_speed > 0.1f) ? (_managedCamera.TransformPoint.position - this.transform.position).magnitude : 100f;
+			float num = (_speed > 0.1f) ? (_managedCamera.transform.position - this.transform.position).magnitude : 100f;
 			if (_maxDuration > 0f)
 			{
 				return Mathf.Min(_maxDuration, num / _speed);
@@ -205,10 +205,8 @@ namespace DalbeNix.CameraManager
 				this.camera.transform.localRotation = Quaternion.identity;
 				if (CameraManager.shakes != null)
 				{
-					CameraManager.shakes.Add(_shake);
+					CameraManager.shakes.Add(_shake = _shake.Play());
 				}
-				_shake.CameraTransform = this.camera.transform;
-				_shake.Play();
 				return _shake;
 			}
 			return null;
@@ -220,13 +218,11 @@ namespace DalbeNix.CameraManager
 			{
 				this.camera.transform.localPosition = Vector3.zero;
 				this.camera.transform.localRotation = Quaternion.identity;
-				Shake shake = new Shake(_smooth, _noise, _moveExtent, _rotateExtent, _speed, 0f);
+				Shake shake = Shake.Create(_smooth, _noise, _moveExtent, _rotateExtent, _speed);
 				if (CameraManager.shakes != null)
 				{
-					CameraManager.shakes.Add(shake);
+					CameraManager.shakes.Add(shake = shake.Play());
 				}
-				shake.CameraTransform = this.camera.transform;
-				shake.Play();
 				return shake;
 			}
 			return null;
@@ -238,13 +234,11 @@ namespace DalbeNix.CameraManager
 			{
 				this.camera.transform.localPosition = Vector3.zero;
 				this.camera.transform.localRotation = Quaternion.identity;
-				Shake shake = new Shake(_smooth, _noise, _moveExtent, _rotateExtent, _speed, _duration);
+				Shake shake = Shake.Create(_smooth, _noise, _moveExtent, _rotateExtent, _speed, _duration);
 				if (CameraManager.shakes != null)
 				{
-					CameraManager.shakes.Add(shake);
+					CameraManager.shakes.Add(shake = shake.Play());
 				}
-				shake.CameraTransform = this.camera.transform;
-				shake.Play();
 				return shake;
 			}
 			return null;
@@ -260,13 +254,37 @@ namespace DalbeNix.CameraManager
 				{
 					if (_immediate)
 					{
-						CameraManager.shakes[i].StopImmediately();
+						CameraManager.shakes[i].Stop(true);
 					}
 					else
 					{
 						CameraManager.shakes[i].Stop();
 					}
 				}
+			}
+		}
+
+		protected void LateUpdate()
+		{
+			if (CameraManager.shakes.Count > 0)
+			{
+				Vector3 position = Vector3.zero;
+				Quaternion rotation = Quaternion.identity;
+				for (int i = CameraManager.shakes.Count - 1; i >= 0; i--)
+				{
+					if (CameraManager.shakes[i].IsDone())
+					{
+						CameraManager.shakes.RemoveAt(i);
+					}
+					else
+					{
+						Matrix4x4 matrix = CameraManager.shakes[i].ComputeMatrix();
+						position += matrix.GetPosition();
+						rotation *= matrix.rotation;
+					}
+				}
+				this.camera.transform.localPosition = position;
+				this.camera.transform.localRotation = rotation;
 			}
 		}
         

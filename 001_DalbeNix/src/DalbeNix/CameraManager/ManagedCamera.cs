@@ -32,6 +32,8 @@ namespace DalbeNix.CameraManager
 
         protected virtual void Awake()
         {
+            CameraManager.Instance.AddManagedCamera(this);
+
             if (setCurrentAtAwake)
             {
                 Activate(true);
@@ -97,17 +99,17 @@ namespace DalbeNix.CameraManager
 
         public void Transition(float _duration, Action _callback = null)
         {
-            Transition(_duration, CameraManager.Transition.Create(Defaults.transitionDuration).Style, _callback);
+            Transition(_duration, DalbeNix.CameraManager.Transition.Create(Defaults.transitionDuration).Style, _callback);
         }
 
         public void Transition(float _duration, CinemachineBlendDefinition.Style _style, Action _callback = null)
         {
-            Transition(CameraManager.Transition.Create(_duration, _style), _callback);
+            Transition(DalbeNix.CameraManager.Transition.Create(_duration, _style), _callback);
         }
 
         public void Transition(float _duration, AnimationCurve _curve, Action _callback = null)
         {
-            Transition(CameraManager.Transition.Create(_duration, _curve), _callback);
+            Transition(DalbeNix.CameraManager.Transition.Create(_duration, _curve), _callback);
         }
 
         public void TransitionBySpeed(float _speed, Action _callback = null)
@@ -117,7 +119,7 @@ namespace DalbeNix.CameraManager
 
         public void TransitionBySpeed(float _speed, float _maxDuration, Action _callback = null)
         {
-            TransitionBySpeed(_speed, _maxDuration, CameraManager.Transition.Create(Defaults.transitionDuration).Style, _callback);
+            TransitionBySpeed(_speed, _maxDuration, DalbeNix.CameraManager.Transition.Create(Defaults.transitionDuration).Style, _callback);
         }
 
         public void TransitionBySpeed(float _speed, CinemachineBlendDefinition.Style _style, Action _callback = null)
@@ -127,7 +129,7 @@ namespace DalbeNix.CameraManager
 
         public void TransitionBySpeed(float _speed, float _maxDuration, CinemachineBlendDefinition.Style _style, Action _callback = null)
         {
-            ManagedCameraController.TransitionBySpeed(this, _speed, _maxDuration, _style, _callback);
+            CameraManager.Instance.TransitionBySpeed(this, _speed, _maxDuration, _style, _callback);
         }
 
         public void TransitionBySpeed(float _speed, AnimationCurve _curve, Action _callback = null)
@@ -137,9 +139,7 @@ namespace DalbeNix.CameraManager
 
         public void TransitionBySpeed(ManagedCamera _managedCamera, float _speed, float _maxDuration, AnimationCurve _curve, Action _callback = null)
         {
-            Transition transition = CameraManager.Transition.Create(0f);
-
-            ManagedCameraController.TransitionBySpeed(_managedCamera, _speed, _maxDuration, _curve, transition, _callback);
+            CameraManager.Instance.TransitionBySpeed(_managedCamera, _speed, _maxDuration, _curve, _callback);
         }
 
         protected virtual void Reset()

@@ -75,7 +75,8 @@ namespace DalbeNix.CameraManager
                 rotateExtent = Vector3.zero;
             }
 
-            duration = Progress();
+            loop = false;
+            duration = Time.time - startTime;
         }
 
         public Shake Play()

@@ -12,7 +12,9 @@ namespace DalbeNix.CameraManager
         {
             Both,
             Shorter,
-            Longer
+            Longer,
+            ToTheSelectedCameraOnly,
+            ToTheEntireSequenceOnly
         }
 
         [SerializeField] protected float duration = Defaults.transitionDuration;
@@ -73,6 +75,11 @@ namespace DalbeNix.CameraManager
         {
             isKilled = true;
 
+            if (callbackEndCinemachineBlend != null && managedCameraIn != null)
+            {
+                managedCameraIn.StopCoroutine(callbackEndCinemachineBlend);
+            }
+
             if (_callback)
             {
                 callback?.Invoke();
@@ -112,6 +119,7 @@ namespace DalbeNix.CameraManager
 
                 if (managedCameraIn != null)
                 {
+                    managedCameraIn.CinemachineVirtualCameraBase.enabled = true;
                     managedCameraIn.Activate();
                 }
 
@@ -126,6 +134,8 @@ namespace DalbeNix.CameraManager
                     Kill(false);
                 }
 
+                isKilled = false;
+                progression = 0f;
                 callbackEndCinemachineBlend = _managedCameraIn.StartCoroutine(CallbackEndCinemachineBlend(duration, callback));
             }
         }

@@ -1,4 +1,3 @@
-using Telbetor;
 using UnityEngine;
 
 namespace DalbeNix.CameraManager.Example
@@ -17,22 +16,22 @@ namespace DalbeNix.CameraManager.Example
         
         public void ButtonTransitionByIndex()
         {
-            managedCamera.Transition(transitionOverride, 0);
+            CameraManager.Instance.GetManagedCamera(0).Transition(transitionOverride);
         }
         
         public void ButtonTransitionById()
         {
-            managedCamera.Transition(transitionOverride, "ExampleId");
+            CameraManager.Instance.GetManagedCamera("ExampleId").Transition(transitionOverride);
         }
 
         public void ButtonSkipTransition()
         {
-            managedCamera.SkipTransition();
+            managedCamera.Transition(0f);
         }
 
         public void ButtonShake()
         {
-            managedCamera.Shake(shake);
+            CameraManager.Instance.ShakePlay(shake);
         }
         
     }
