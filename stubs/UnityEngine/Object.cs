@@ -146,7 +146,7 @@ namespace UnityEngine
             foreach (var component in src.m_Components)
             {
                 if (component is Transform || component.m_Destroyed) continue;
-                var copy = dst.AttachComponent(component.GetType(), false);
+                var copy = dst.AttachComponent(component.GetType(), true);
                 if (component is Behaviour b) ((Behaviour)copy).m_Enabled = b.m_Enabled;
                 map[component] = copy;
                 pairs.Add((component, copy));

@@ -175,9 +175,9 @@ namespace DalbeNix.Menus
 
 		public void HideAllMenus(Action callback = null)
 		{
-			int menuToHide = HiddenOrAlmostMenus.Count;
+			int menuToHide = ShownOrAlmostMenus.Count;
 
-			if(menuToHide == ShownOrAlmostMenus.Count)
+			if(menuToHide == 0)
 				callback.Call();
 
 			for(int i = 0; i < menusInList.Count; i++)
