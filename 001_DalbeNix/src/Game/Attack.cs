@@ -1,6 +1,4 @@
-using DalbeNix.Core.MonoBehs;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace Game
 {

@@ -10,20 +10,6 @@ using Random = UnityEngine.Random;
 
 namespace Game
 {
-    /// <summary>
-    /// A configuration of a certain level.
-    /// </summary>
-    [System.Serializable]
-    public class LevelConfig
-    {
-        public DalbeNix.LevelManager.Levels.Level level;
-
-        public void OnLoaded()
-        {
-            level.OnLoaded();
-        }
-    }
-
     public partial class Level : MonoBehaviour
     {
         [SerializeField]

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
-using DalbeNix.Core.MonoBehs;
 using UnityEngine;
 
 namespace Game
@@ -39,5 +37,12 @@ namespace Game
 		public List<string> AltOpponentNames;
 
 		public bool boss;
+
+		public DalbeNix.LevelManager.Levels.Level level;
+
+		public void OnLoaded()
+		{
+			level.OnLoaded();
+		}
 	}
 }

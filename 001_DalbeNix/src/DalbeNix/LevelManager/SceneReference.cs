@@ -55,6 +55,11 @@ namespace DalbeNix.LevelManager
             set { scenePath = value;  }
         }
 
+        /// <summary>
+        /// Called when LoadSceneAsync has loaded the scene.
+        /// </summary>
+        public Action<Scene, LoadSceneMode> OnSceneLoaded;
+
         #endregion
         // =======================================================================
         #region Getters (Scene)
@@ -107,6 +112,24 @@ namespace DalbeNix.LevelManager
         public AsyncOperation LoadSceneByBuildIndexAsync(LoadSceneParameters p_parameters)
         {
             return SceneManager.LoadSceneAsync(sceneBuildIndex, p_parameters);
+        }
+
+        /// <summary>
+        /// Loads the scene by its path, calling OnSceneLoaded once it is loaded.
+        /// </summary>
+        public AsyncOperation LoadSceneAsync(LoadSceneMode p_mode)
+        {
+            SceneManager.sceneLoaded += SceneLoaded;
+            return LoadSceneByPathAsynch(p_mode);
+        }
+
+        private void SceneLoaded(Scene p_scene, LoadSceneMode p_mode)
+        {
+            if (p_scene.path != scenePath)
+                return;
+
+            SceneManager.sceneLoaded -= SceneLoaded;
+            OnSceneLoaded?.Invoke(p_scene, p_mode);
         }
 
         #endregion

@@ -205,7 +205,7 @@ namespace DalbeNix.MayoManager
             }
             else
             {
-                Analytics.bLevelEvent = new LevelEvent();
+                Analytics.bLevelEvent = new LevelEvent(index, id);
                 Analytics.levelEvents[index] = Analytics.bLevelEvent;
             }
 

@@ -1,5 +1,4 @@
-using DalbeNix.Core.DesignPatterns.EventBus;
-using DalbeNix.LevelManager.Levels;
+using DalbeNix.Core.DesignPatterns;
 using UnityEngine;
 
 namespace DalbeNix.LevelManager.Example
@@ -13,6 +12,18 @@ namespace DalbeNix.LevelManager.Example
         /// Not saved, so the count restarts at 0 in each new session.
         /// </summary>
         private int m_levelIndex = 0;
+
+        private void OnEnable()
+        {
+            EventBus.Get<PrefabLevelExample.OnFinish>().AddListener(OnLevelFinished);
+            EventBus.Get<SceneLevelExample.OnFinish>().AddListener(OnLevelFinished);
+        }
+
+        private void OnDisable()
+        {
+            EventBus.Get<PrefabLevelExample.OnFinish>().RemoveListener(OnLevelFinished);
+            EventBus.Get<SceneLevelExample.OnFinish>().RemoveListener(OnLevelFinished);
+        }
 
         public void NextLevel()
         {

@@ -1,4 +1,4 @@
-using DalbeNix.Core.DesignPatterns.EventBus;
+using static DalbeNix.Core.DesignPatterns.EventBus;
 using DalbeNix.LevelManager.Levels.Prefabs;
 
 namespace DalbeNix.LevelManager.Example

@@ -1,3 +1,5 @@
+using System;
+using DalbeNix.LevelManager.Levels.LevelSequences;
 using UnityEngine;
 
 namespace DalbeNix.LevelManager.Levels
@@ -21,6 +23,21 @@ namespace DalbeNix.LevelManager.Levels
         /// Indicates whether the level is currently active.
         /// </summary>
         public bool IsActivated { get; private set; }
+
+        /// <summary>
+        /// The world of the player's level when this level was loaded, if the sequence is by world.
+        /// </summary>
+        [NonSerialized]
+        public LevelSequenceByWorld.World worldRef;
+
+        /// <summary>
+        /// Called once the level is loaded: takes the world of the player's current level.
+        /// </summary>
+        public void OnLoaded()
+        {
+            var levelManager = LevelManager.Instance;
+            worldRef = levelManager.SequencesTable.GetSequenceOfType<LevelSequenceByWorld>()?.GetWorld(levelManager.CurrentPlayerLevel.Level);
+        }
 
         /// <summary>
         /// Sets the activation state of the level.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DalbeNix.LevelManager.Levels.Prefabs;
 using UnityEngine;
 
 namespace DalbeNix.LevelManager.Levels.LevelSequences
@@ -21,6 +22,11 @@ namespace DalbeNix.LevelManager.Levels.LevelSequences
         private int m_resetIndex = 10; 
         
         #endregion
+
+        /// <summary>
+        /// The worlds, in order.
+        /// </summary>
+        public World[] worlds => m_worlds.ToArray();
 
         /// <summary>
         /// Get World
@@ -158,9 +164,64 @@ namespace DalbeNix.LevelManager.Levels.LevelSequences
 
 
 
+        /// <summary>
+        /// Counts the levels of the world that match the predicate.
+        /// </summary>
+        /// <param name="_world"> The world whose levels are counted. </param>
+        /// <param name="_predicate"> The condition a level must meet. </param>
+        public int amountOfPlayableLevelsWith(World _world, Func<WorldLevel, bool> _predicate)
+        {
+            int amount = 0;
+            for (int i = 0; i < _world.LevelCount; i++)
+            {
+                if (_predicate(new WorldLevel(_world, i)))
+                    amount++;
+            }
+
+            return amount;
+        }
+
+        /// <summary>
+        /// Gives each world its start index: the number of levels in the worlds before it.
+        /// </summary>
+        private void SetStartIndex()
+        {
+            int startIndex = 0;
+            foreach (World world in m_worlds)
+            {
+                world.SetStartIndex(startIndex);
+                startIndex += world.LevelCount;
+            }
+        }
+
         protected void Awake()
         {
             SetStartIndex();
+        }
+
+        /// <summary>
+        /// A level of a world, as a level bar shows it.
+        /// </summary>
+        public class WorldLevel
+        {
+            private readonly World m_world;
+            private readonly int m_index;
+
+            public WorldLevel(World _world, int _index)
+            {
+                m_world = _world;
+                m_index = _index;
+            }
+
+            /// <summary>
+            /// The config of the level when it brings a new style, else null.
+            /// </summary>
+            public Game.LevelConfig style => m_world.GetLevel(m_index) is PrefabLevelData data && data.Config != null && data.Config.newStyle ? data.Config : null;
+
+            /// <summary>
+            /// The place after this level: the next level of the world, empty after the last.
+            /// </summary>
+            public WorldLevel placeHolderAfter => new WorldLevel(m_world, m_index + 1);
         }
 
         [Serializable]
@@ -181,6 +242,51 @@ namespace DalbeNix.LevelManager.Levels.LevelSequences
             /// Not serialized, so it resets to 0 on each load until Awake sets it.
             /// </summary>
             private int m_startIndex;
+
+            /// <summary>
+            /// The player's position when the world was loaded: the level its bar shows as active.
+            /// </summary>
+            private int m_loadedPosition;
+
+            /// <summary>
+            /// Position (index + 1) of the world's first level in the sequence.
+            /// </summary>
+            public int firstPositionLevel => m_startIndex + 1;
+
+            /// <summary>
+            /// Takes the player's current position as the level the world shows as active.
+            /// </summary>
+            public void OnLoad()
+            {
+                m_loadedPosition = LevelManager.Instance.CurrentPlayerLevel.Position;
+            }
+
+            /// <summary>
+            /// Number of levels after the one _relativeLevel places before the player's position, up
+            /// to the level the world was loaded at: 1 for 1 right after OnLoad, and for 2 once that
+            /// level is done.
+            /// </summary>
+            /// <param name="_relativeLevel"> How many places before the player's position to count from. </param>
+            public int DistanceToWorld(int _relativeLevel)
+            {
+                return m_loadedPosition - LevelManager.Instance.CurrentPlayerLevel.Position + _relativeLevel;
+            }
+
+            /// <summary>
+            /// Number of levels of the world after the one it was loaded at.
+            /// </summary>
+            public int DistanteToLastPlayableLevel()
+            {
+                return firstPositionLevel + LevelCount - 1 - m_loadedPosition;
+            }
+
+            /// <summary>
+            /// The level at a position counted from the end of the world: 1 is the last level.
+            /// </summary>
+            public WorldLevel PlayableLevelAtRelativePositionReversed(int _position)
+            {
+                return new WorldLevel(this, LevelCount - _position);
+            }
 
             /// <summary>
             /// Converts a global level index into an index local to this world

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using DalbeNix.Core.DesignPatterns;
-using DalbeNix.LevelManager.Levels.Prefabs;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
