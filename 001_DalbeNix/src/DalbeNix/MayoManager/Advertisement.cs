@@ -8,6 +8,8 @@ using UnityEngine;
 
 namespace DalbeNix.MayoManager
 {
+	using AnalyticsManager = DalbeNix.AnalyticsManager.AnalyticsManager;
+
 	public class Advertisement : Singleton<Advertisement>
 	{
 		#region Unity Inspector
@@ -32,6 +34,7 @@ namespace DalbeNix.MayoManager
 		}
 		protected bool isBannerDisplayed;
 		protected bool bIsBannerDisplayed;
+		protected int bannerRetries;
 		public System.Action OnBannerDisplayed;
 		public System.Action OnBannerNotDisplayed;
 		#endregion
@@ -108,11 +111,19 @@ namespace DalbeNix.MayoManager
 		protected override void Awake()
 		{
 			base.Awake();
+			showAdsEvery = _showAdsEvery;
+			autoAdsEnable = _autoAdsEnable;
+			autoAdsEvery = _autoAdsEvery;
+			autoAdsForceNoSleep = _autoAdsForceNoSleep;
+			Initialize();
 		}
 
 		public void Initialize()
 		{
 			TouchManager.Instance.OnFirstTouchDown += OnTouchDown;
+			MoPubManager.Instance.OnAvailabilityChanged += OnAdAvailabilityChanged;
+			MoPubManager.Instance.OnDisplayChanged += OnAdDisplayChanged;
+			if (showBannerAtStart) ShowBannerRetryAuto(showBannerAtStartDelay);
 
 			AdsManagerDebug("Initialize()");
 		}
@@ -173,6 +184,49 @@ namespace DalbeNix.MayoManager
 		/// <param name="_fingerTouch">Finger touch.</param>
 		private void OnTouchDown(FingerTouch _fingerTouch)
 		{
+			autoAdsLastInteraction = Time.unscaledTime;
+			autoAdsDisplayed = false;
+		}
+
+		/// <summary>
+		/// The ad SDK loaded (or lost) an interstitial or a rewarded video.
+		/// </summary>
+		private void OnAdAvailabilityChanged(MoPub.AdFormat _format, bool _available)
+		{
+			if (_format == MoPub.AdFormat.Interstitial)
+			{
+				isInterstitialAvailable = _available;
+				(_available ? OnInterstitialAvailable : OnInterstitialNotAvailable)?.Invoke();
+			}
+			else if (_format == MoPub.AdFormat.RewardedVideo)
+			{
+				isRewardedVideoAvailable = _available;
+				(_available ? OnRewardedVideoAvailable : OnRewardedVideoNotAvailable)?.Invoke();
+			}
+		}
+
+		/// <summary>
+		/// A full-screen ad was shown or dismissed; OnInterstitialHide holds the callbacks of one display.
+		/// </summary>
+		private void OnAdDisplayChanged(MoPub.AdFormat _format, bool _shown)
+		{
+			if (_format == MoPub.AdFormat.Interstitial)
+			{
+				if (_shown)
+				{
+					OnInterstitialShow?.Invoke();
+				}
+				else
+				{
+					var onHide = OnInterstitialHide;
+					OnInterstitialHide = null;
+					onHide?.Invoke();
+				}
+			}
+			else if (_format == MoPub.AdFormat.RewardedVideo)
+			{
+				(_shown ? OnRewardedShow : OnRewardedHide)?.Invoke();
+			}
 		}
 		#endregion
 
@@ -182,6 +236,12 @@ namespace DalbeNix.MayoManager
 		/// </summary>
 		protected void Update()
 		{
+			// Auto ads: an interstitial once the player has not touched the screen for autoAdsEvery seconds.
+			if (autoAdsEnable && autoAds && !autoAdsDisplayed && Time.unscaledTime - autoAdsLastInteraction >= autoAdsEvery)
+			{
+				autoAdsDisplayed = true;
+				ShowInterstitial(autoAdsPlacement);
+			}
 		}
 		#endregion
 
@@ -237,6 +297,19 @@ namespace DalbeNix.MayoManager
 		/// <param name="_force">If set to <c>true</c> force.</param>
 		public void ShowBanner(bool _force = false)
 		{
+			if (isBannerDisplayed && !_force) return;
+
+			if (MoPubDisplayer.Instance.Show())
+			{
+				isBannerDisplayed = true;
+				bannerRetries = 0;
+				OnBannerDisplayed?.Invoke();
+			}
+			else
+			{
+				OnBannerNotDisplayed?.Invoke();
+				if (bannerRetries++ < showBannerRetryMax) ShowBannerRetryAuto(showBannerRetryEvery);
+			}
 		}
 
 		/// <summary>

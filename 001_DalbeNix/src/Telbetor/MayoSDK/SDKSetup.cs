@@ -17,6 +17,7 @@ namespace Telbetor.MayoSDK
         {
             if (GameObject.Find(MainObjectName) == null)
             {
+                TelbetorSDK.Initialize();
                 TelbetorSDK.Instance.gameObject.name = MainObjectName;
                 DontDestroyOnLoad(TelbetorSDK.Instance.gameObject);
             }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GoogleMobileAds.Api;
 using Telbetor.MayoSDK.Analytics;
 using Telbetor.MayoSDK.Advertisement;
 using Telbetor.MayoSDK.CrossPromo;
@@ -18,10 +17,10 @@ namespace Telbetor.MayoSDK
 
         void Awake()
         {
-            Initialize();
+            if (Instance == null) Initialize();
         }
 
-        private static void Initialize()
+        internal static void Initialize()
         {
             GameObject sdkGameObject = Create("_SDK");
 
@@ -30,6 +29,17 @@ namespace Telbetor.MayoSDK
             Analytics = sdkGameObject.AddComponent<AnalyticsManager>();
             CrossPromo = sdkGameObject.AddComponent<CrossPromoManager>();
             Purchasing = sdkGameObject.AddComponent<PurchasingManager>();
+            sdkGameObject.SetActive(true);
+        }
+
+        /// <summary>
+        /// An inactive object, so that the components added to it wake together once it is activated.
+        /// </summary>
+        private static GameObject Create(string name)
+        {
+            GameObject created = new GameObject(name);
+            created.SetActive(false);
+            return created;
         }
     }
 }

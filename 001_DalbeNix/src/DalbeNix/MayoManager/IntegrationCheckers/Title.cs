@@ -34,7 +34,7 @@ namespace DalbeNix.MayoManager.IntegrationCheckers
 
         protected override void OnClone()
         {
-
+            this.prototype.titles.Add(this);
         }
 
         protected override void OnUnclone()

@@ -15,12 +15,30 @@ namespace DalbeNix.MayoManager.Advertisements.RewardedButtons
         [SerializeField]
         protected ClickAfterRewardedEvent OnClickAfterRewarded;
 
+        protected Advertisement advertisement;
+
+        /// <summary>
+        /// Hears the rewarded video become available or not (once, however often it is enabled).
+        /// </summary>
         protected virtual void OnEnable()
         {
+            advertisement = Advertisement.Instance;
+            advertisement.OnRewardedVideoAvailable -= this.OnRewardedVideoAvailable;
+            advertisement.OnRewardedVideoAvailable += this.OnRewardedVideoAvailable;
+            advertisement.OnRewardedVideoNotAvailable -= this.OnRewardedVideoNotAvailable;
+            advertisement.OnRewardedVideoNotAvailable += this.OnRewardedVideoNotAvailable;
         }
 
         protected virtual void OnDisable()
         {
+            if (advertisement == null) return;
+            advertisement.OnRewardedVideoAvailable -= this.OnRewardedVideoAvailable;
+            advertisement.OnRewardedVideoNotAvailable -= this.OnRewardedVideoNotAvailable;
+        }
+
+        protected bool VideoAvailable()
+        {
+            return Advertisement.Instance.IsRewardedVideoAvailable;
         }
 
         public virtual void OnClick()
