@@ -24,12 +24,10 @@ namespace com.adjust.sdk
     {
         public const string AdjustAdRevenueSourceMopub = "mopub";
         internal readonly string appToken;
-        internal AdjustLogLevel logLevel;
-        internal bool sendInBackground;
 
         public AdjustConfig(string appToken, AdjustEnvironment environment) => this.appToken = appToken;
-        public void setLogLevel(AdjustLogLevel level) => logLevel = level;
-        public void setSendInBackground(bool send) => sendInBackground = send;
+        public void setLogLevel(AdjustLogLevel level) { }
+        public void setSendInBackground(bool send) { }
     }
 
     public class AdjustEvent
