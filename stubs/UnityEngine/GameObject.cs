@@ -128,20 +128,14 @@ namespace UnityEngine
             return default;
         }
 
-        /// <summary>The first active object with that name, or that path ("a/b").</summary>
+        /// <summary>The first active object with that name, or whose path ends with "a/b" ("/a/b": from a root).</summary>
         public static GameObject Find(string name)
         {
-            if (name.Contains('/'))
-            {
-                string[] parts = name.TrimStart('/').Split('/', 2);
-                foreach (var root in SceneManager.AllLiveGameObjects().Where(g => g.m_Transform.m_Parent == null && g.name == parts[0]))
-                {
-                    var found = root.transform.Find(parts[1]);
-                    if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
-                }
-                return null;
-            }
-            return SceneManager.AllLiveGameObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            string[] parts = name.TrimStart('/').Split('/');
+            bool fromRoot = name.StartsWith("/");
+            bool Matches(Transform t, int i) =>
+                t != null && t.name == parts[i] && (i == 0 ? !fromRoot || t.parent == null : Matches(t.parent, i - 1));
+            return SceneManager.AllLiveGameObjects().FirstOrDefault(g => g.activeInHierarchy && Matches(g.transform, parts.Length - 1));
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>

@@ -1,5 +1,6 @@
 using DalbeNix.Core.DesignPatterns;
 using DalbeNix.Core.Helpers;
+using DalbeNix.MayoManager.Analyticss;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -52,12 +53,16 @@ public class SingletonTests : EngineTest
     }
 
     [Fact]
-    public void AutoInitializedSingletonsExistBeforeTheFirstScene()
+    public void AutoInitializedSingletonsExistBeforeTheFirstSceneAndLastAcrossLoads()
     {
         bool seen = false;
         EngineHost.RegisterScene("A", () => seen = AppVersion.Instance != null && Device.Instance != null);
+        EngineHost.RegisterScene("B", null);
         EngineHost.Start();
+        SceneManager.LoadScene("B");
+        EngineHost.Step();
 
         Assert.True(seen);
+        Assert.NotNull(AnalyticsTime.Instance);
     }
 }

@@ -12,6 +12,9 @@ namespace Game
 		[Address(RVA = "0xF8B9B4", Offset = "0xF8B9B4", VA = "0xF8B9B4")]
 		public void Initialize(Attack _attack)
 		{
+			icon.sprite = _attack.icon;
+			attackName.text = _attack.AttackName;
+			colorBG.color = _attack.buttonColor;
 		}
 
 		[SerializeField]

@@ -4,11 +4,15 @@ using UnityEngine;
 
 using DalbeNix.Core.DesignPatterns;
 using DalbeNix.LevelManager;
+using DalbeNix.Menus;
+using DalbeNix.Core.Save;
 
 using Menus;
 using Telbetor.MayoSDK.Analytics;
 using DalbeNix.LevelManager.Levels;
 using DalbeNix.LevelManager.Levels.LevelSequences;
+using static DalbeNix.Orion.Orion;
+using Ads = Telbetor.MayoSDK.Advertisement;
 
 namespace Game
 {
@@ -20,6 +24,7 @@ namespace Game
     {
         [SerializeField] private bool standalone;
         private GameSaveData save;
+        private const string SaveFile = "GameSave.json";
         
         private ILevel level;
         private bool running;
@@ -40,7 +45,25 @@ namespace Game
         private void Start()
         {
             // Input stays off until a level has loaded.
-            InputManager.singleton.ToggleState(false);
+            InputManager.Instance.ToggleState(false);
+
+            if (!standalone)
+            {
+                save = (GameSaveData)SaveManager<GameSaveData>.Load(SaveFile);
+                LevelManager.Instance.CurrentPlayerLevel = new LevelManager.sPlayerLevel { Level = save.level };
+            }
+
+            LoadLevel();
+        }
+
+        /// <summary>
+        /// Answers "SaveGame", sent when a level is won and before it is marked done: the save keeps
+        /// the position reached, which is the index of the level to play next.
+        /// </summary>
+        private void SaveGame()
+        {
+            save.level = levelManager.CurrentPlayerLevel.Position;
+            SaveManager<GameSaveData>.Save(save, SaveFile);
         }
 
         public int PlayerLevel
@@ -57,7 +80,7 @@ namespace Game
             {
                 // OnLevelLoaded sets running back to false right after this.
                 running = true;
-                InputManager.singleton.ToggleState(true);
+                InputManager.Instance.ToggleState(true);
                 OnLevelLoaded();
             }
             else
@@ -75,12 +98,13 @@ namespace Game
         private void OnLevelLoaded()
         {
             // Menu references are fetched again on every load.
-            startMenu = MenuManager.singleton.GetMenuView<StartMenu>();
-            gameUI = MenuManager.singleton.GetMenuView<GameUI>();
+            startMenu = MenuManager.Instance.GetMenu<StartMenu>();
+            gameUI = MenuManager.Instance.GetMenu<GameUI>();
+            Level.currentConfig.OnLoaded();
             
-            startMenu.Open();
+            startMenu.Show();
             running = false;
-            InputManager.singleton.ToggleState(true);
+            InputManager.Instance.ToggleState(true);
         }
 
         public void NextLevel()
@@ -118,6 +142,7 @@ namespace Game
             Score(0);
 
             level = LevelManager.Instance.StartLevel();
+            running = true;
 
             // Each tracked count goes to a handler that sends count + 1 as a custom action.
             level.TrackCount(LevelActions.MULTIPLICATION, MultiplicationEvent);
@@ -126,7 +151,7 @@ namespace Game
             level.TrackCount(LevelActions.SUBSTRACTION, SubstractionEvent);
             level.TrackCount(LevelActions.OFFSCREEN, OffScreenDeathEvent);
 
-            var _winLoose = WinLooseManager.singleton;
+            var _winLoose = WinLooseManager.Instance;
             // Timeout: shows the losing transition after endDelay unless EndGame stops
             // TimerManager coroutines first.
             TimerManager.Instance.StartCoroutine(ShowEndGameMenu(_victory: false, _winLoose.endDelay));
@@ -139,12 +164,12 @@ namespace Game
         public void ToggleRestart(bool active)
         {
             if (gameUI)
-                gameUI.restartbutton.SetActive(active);
+                gameUI.restartButton.gameObject.SetActive(active);
         }
         public void EndGame(bool _victory, bool _instant = false)
         {
             running = false;
-            InputManager.singleton.ToggleState(false);
+            InputManager.Instance.ToggleState(false);
             // Every object tagged "Enemy" switches to Dance; ones with neither controller are left
             // as they are.
             GameObject[] _enemys = GameObject.FindGameObjectsWithTag("Enemy");
@@ -160,7 +185,7 @@ namespace Game
             // coroutine running on TimerManager.
             TimerManager.Instance.StopAllCoroutines();
 
-            WinLooseManager _winLoose = WinLooseManager.singleton;
+            WinLooseManager _winLoose = WinLooseManager.Instance;
 
             if (Ads.AdvertisementManager.GetState("Banner"))
                 Ads.AdvertisementManager.HideAd("Banner");
@@ -171,21 +196,21 @@ namespace Game
             {
                 if (_victory)
                 {
-                    HUD.Get.HideHud();
-                    winMenu = MenuManager.singleton.GetMenuView<WinMenu>();
-                    winMenu.Open();
+                    HUD.Instance.HideHud();
+                    winMenu = MenuManager.Instance.GetMenu<WinMenu>();
+                    winMenu.Show();
                 }
                 else
                 {
-                    looseMenu = MenuManager.singleton.GetMenuView<LooseMenu>();
-                    looseMenu.Open();
+                    looseMenu = MenuManager.Instance.GetMenu<LooseMenu>();
+                    looseMenu.Show();
                 }
             }
             else
             {
                 if (_victory)
                 {
-                    HUD.Get.HideHud();
+                    HUD.Instance.HideHud();
                     TimerManager.Instance.StartCoroutine(ShowEndGameMenu(true, _winLoose.endDelay));
                 }
                 else
@@ -240,6 +265,8 @@ namespace Game
             
             if (_victory)
             {
+                winMenu = MenuManager.Instance.GetMenu<WinMenu>();
+
                 // Example: Position 3 gives currentWorld 2, and the check below compares 3 against
                 // worlds[3].firstPositionLevel.
                 int currentWorld = levelManager.CurrentPlayerLevel.Position - 1;
@@ -255,10 +282,10 @@ namespace Game
                     {
                         yield return new WaitForSeconds(winMenu.delayTransitionToNextWorld);
 
-                        MenuManager.singleton.CloseMenu<GameUI>();
-                        MenuManager.singleton.CloseMenu<WinMenu>();
+                        MenuManager.Instance.GetMenu<GameUI>().Hide();
+                        MenuManager.Instance.GetMenu<WinMenu>().Hide();
 
-                        (MenuManager.singleton.GetMenuView<TransitionNextWorld>()).Open(() =>
+                        (MenuManager.Instance.GetMenu<TransitionNextWorld>()).Show(() =>
                         {
                             LoadLevel();
                         });
@@ -269,21 +296,20 @@ namespace Game
 
                 yield return new WaitForSeconds(winMenu.delayTransitionToNextLevel);
 
-                MenuManager.singleton.CloseMenu<GameUI>();
-                winMenu = MenuManager.singleton.GetMenuView<WinMenu>();
+                MenuManager.Instance.GetMenu<GameUI>().Hide();
                 
-                (MenuManager.singleton.GetMenuView<TransitionNextLevel>()).Open(() =>
+                (MenuManager.Instance.GetMenu<TransitionNextLevel>()).Show(() =>
                 {
                     LoadLevel();
                  });
              }
             else
             {
+                looseMenu = MenuManager.Instance.GetMenu<LooseMenu>();
                 yield return new WaitForSeconds(looseMenu.delayTransitionToRestart);
 
-                MenuManager.singleton.CloseMenu<GameUI>();
-                looseMenu = MenuManager.singleton.GetMenuView<LooseMenu>();
-                (MenuManager.singleton.GetMenuView<TransitionRestartLevel>()).Open(() =>
+                MenuManager.Instance.GetMenu<GameUI>().Hide();
+                (MenuManager.Instance.GetMenu<TransitionRestartLevel>()).Show(() =>
                 {
                     LoadLevel();
                 });
@@ -301,7 +327,7 @@ namespace Game
             UnityEngine.SceneManagement.SceneManager.LoadScene(
                 UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
 
-            GameManager.singleton.level.EndLevel(false);
+            GameManager.Instance.level.EndLevel(false);
 
             EndGame(_victory: false, _instant: true);
         }

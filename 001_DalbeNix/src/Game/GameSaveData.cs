@@ -1,5 +1,4 @@
 using System;
-using DalbeNix.Core.MonoBehs;
 using DalbeNix.Core.Save;
 
 namespace Game

@@ -1,5 +1,7 @@
 using DalbeNix.Core.DesignPatterns;
+using DalbeNix.LevelManager;
 using DalbeNix.LevelManager.Levels.LevelSequences;
+using DalbeNix.LevelManager.Levels.Prefabs;
 using Telbetor.MayoSDK.Analytics;
 using Menus;
 using UnityEngine;
@@ -31,7 +33,7 @@ namespace Game
                 if (m_resetIndex > 0)
                     return  configs[m_resetIndex + 1];
                 else
-                    return configs[Player.singleton.Character.CurrentIndex];
+                    return configs[Player.Instance.Character.CurrentIndex];
             }
         }
 
@@ -43,9 +45,25 @@ namespace Game
             return configs[index];
         }
 
+        /// <summary>
+        /// Sets the reset index that picks the config; it lasts until the next reset, scene loads
+        /// included.
+        /// </summary>
+        public static void ResetLevel(int index)
+        {
+            m_resetIndex = index;
+        }
+
         private void Awake()
         {
             configs = levelConfigs;            
+
+            // Each level of the sequence gets its config, by index.
+            for (int i = 0; i < levelConfigs.Length; i++)
+            {
+                if (LevelManager.Instance.LevelSequence.GetLevel(i) is PrefabLevelData data)
+                    data.Config = levelConfigs[i];
+            }
         }
     }
 }

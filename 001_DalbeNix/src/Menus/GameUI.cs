@@ -13,7 +13,7 @@ namespace Menus
 		[SerializeField]
 		private TextMeshProUGUI opponentName;
 		[SerializeField]
-		private Button restartButton;
+		public Button restartButton;
 		public GameObject tutoBG;
 		public GameObject inputs;
 		public GameObject fightInputs;
@@ -67,6 +67,12 @@ namespace Menus
 
 		public void Reload()
 		{
+			Game.GameManager.Instance.RestartLevel();
+		}
+
+		public void ShowRestartButton()
+		{
+			restartButton.gameObject.SetActive(true);
 		}
 
 		public void ToggleRestartButton(bool _interactable)

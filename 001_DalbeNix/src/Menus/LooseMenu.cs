@@ -3,6 +3,7 @@ using DalbeNix.Menus;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using DG.Tweening;
 
 namespace Menus
@@ -18,6 +19,8 @@ namespace Menus
 		[SerializeField]
 		private Slider distanceRatioSlider;
 
+		public float delayTransitionToRestart;
+
 		protected override void OnShowStart() {
 		}
 
@@ -31,6 +34,7 @@ namespace Menus
 		}
 
 		public void Reload() {
+			SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
 		}
 
 		public void SetCurrentLevelText(int _index)

@@ -15,6 +15,7 @@ namespace Menus
 		[Address(RVA = "0xFB0060", Offset = "0xFB0060", VA = "0xFB0060", Slot = "4")]
 		protected override void OnShowStart()
 		{
+			bossFightSign.SetActive(Level.currentConfig.boss);
 		}
 
 		[Token(Token = "0x60000C4")]
@@ -39,6 +40,12 @@ namespace Menus
 		[Address(RVA = "0xFB0080", Offset = "0xFB0080", VA = "0xFB0080")]
 		public void EnterGame()
 		{
+			Hide();
+			GameUI gameUI = MenuManager.Instance.GetMenu<GameUI>();
+			gameUI.SetCurrentLevelText("Level " + (GameManager.Instance.PlayerLevel + 1));
+			gameUI.SetOpponentNameText(Level.currentConfig.opponentName);
+			gameUI.Show();
+			GameManager.Instance.StartGame();
 		}
 
 		[Token(Token = "0x60000C8")]

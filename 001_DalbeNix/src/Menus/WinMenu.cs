@@ -2,7 +2,6 @@ using TMPro;
 using Il2CppDummyDll;
 using DalbeNix;
 using DalbeNix.Menus;
-using DalbeNix.API;
 using Telbetor.Mayo.Dto;
 using DG.Tweening;
 using UnityEngine;
@@ -18,6 +17,8 @@ namespace Menus
 		[Address(RVA = "0xFB6D84", Offset = "0xFB6D84", VA = "0xFB6D84", Slot = "4")]
 		protected override void OnShowStart()
 		{
+			SetCurrentLevelText(GameManager.Instance.PlayerLevel);
+			levelBar.UpdateDisplays();
 		}
 
 		[Token(Token = "0x60000CA")]
@@ -42,12 +43,14 @@ namespace Menus
 		[Address(RVA = "0xFB6DD0", Offset = "0xFB6DD0", VA = "0xFB6DD0")]
 		public void Next()
 		{
+			GameManager.Instance.NextLevel();
 		}
 
 		[Token(Token = "0x60000CE")]
 		[Address(RVA = "0xFB6EA0", Offset = "0xFB6EA0", VA = "0xFB6EA0")]
 		public void SetCurrentLevelText(int _index)
 		{
+			currentLevelText.text = "Level " + (_index + 1);
 		}
 
 		[Token(Token = "0x60000CF")]
@@ -65,5 +68,9 @@ namespace Menus
 		[Token(Token = "0x40000B1")]
 		[FieldOffset(Offset = "0x40")]
 		private LevelBar levelBar;
+
+		public float delayTransitionToNextWorld;
+
+		public float delayTransitionToNextLevel;
 	}
 }

@@ -50,7 +50,11 @@ namespace DalbeNix.LevelManager
         /// <summary>
         /// The player's level: its index in the sequence and its position.
         /// </summary>
-        public sPlayerLevel CurrentPlayerLevel => new sPlayerLevel { Level = m_playerLevel };
+        public sPlayerLevel CurrentPlayerLevel
+        {
+            get { return new sPlayerLevel { Level = m_playerLevel }; }
+            set { m_playerLevel = value.Level; }
+        }
 
         /// <summary>
         /// Raised when LoadCurrentLevel has loaded the player's level.

@@ -50,8 +50,8 @@ namespace DalbeNix.Core.DesignPatterns
             foreach (var derivedType in derivedTypes)
             {
                 // The GameObject constructor adds the component, and that component's Awake
-                // assigns the static instance.
-                var _ = new GameObject($"SingletonAutoInitialize({derivedType.Name})", derivedType);
+                // assigns the static instance. It lasts for the whole run, across scene loads.
+                DontDestroyOnLoad(new GameObject($"SingletonAutoInitialize({derivedType.Name})", derivedType));
             }
         }
     }

@@ -85,35 +85,26 @@ namespace DalbeNix.MayoManager.IntegrationCheckers
 
             foreach (var sub in subVersions)
             {
-                this.defaultTitle.AddTitle("");
+                this.defaultTitle.Clone().AddTitle("");
             }
  
-            this.defaultTitle.AddTitle("--------------");
-            this.defaultInfo.AddInfo("Build Version", "[ " + version + " ]");
+            this.defaultTitle.Clone().AddTitle("--------------");
+            this.defaultInfo.Clone().AddInfo("Build Version", "[ " + version + " ]");
 
             if (!Application.isConsolePlatform)
             {
-                this.defaultTitle.AddTitle("--------------");
-                var gm = global::GameManager.GetInstance();
-                var gp = gm.GetPlayerProfile();
-                var level = gp.currentLevel + 1;
-                var currentGame = gm.worldList.game;
+                this.defaultTitle.Clone().AddTitle("--------------");
+                var level = Game.GameManager.Instance.PlayerLevel + 1;
+                var ads = Advertisement.Instance;
 
-                this.defaultInfo.AddInfo("Current Level", "[ " + level + " ]");
-                this.defaultInfo.AddInfo("Current " + currentGame, "[ " + M_Wheel.GetCurrentWheel() + " ]");
+                this.defaultInfo.Clone().AddInfo("Current Level", "[ " + level + " ]");
 
-                this.defaultTitle.AddTitle("--------------");
-                this.defaultInfo.AddInfo("Ads", "[ " + !gp.inApp.rewardRemover + " ]");
-                this.defaultInfo.AddInfo("Banner", "[ " + gp.inApp.useProgressiveContextualAds + " 1 ]");
-                this.defaultInfo.AddInfo("Interstitial", "[ " + gp.inApp.useProgressiveAds + " ]");
-                this.defaultTitle.AddTitle("--------------");
-
-                if (global::GameManager.internalVersion)
-                {
-                    this.defaultInfo.AddInfo("Internal", "[ ADS SKIPED] [ NO INAPP ]");
-                }
-
-                this.defaultInfo.AddInfo(currentGame + " "+ (global::GameManager.internalVersion ? "( ORIGIN!! )" : "( ! ORIGIN )"), "[ " + M_Wheel.GetCurrentWheel() + " ]");
+                this.defaultTitle.Clone().AddTitle("--------------");
+                this.defaultInfo.Clone().AddInfo("Ads", "[ " + !ads.DebugNoAds + " ]");
+                this.defaultInfo.Clone().AddInfo("Banner", "[ " + ads.IsBannerDisplayed + " ]");
+                this.defaultInfo.Clone().AddInfo("Interstitial", "[ " + ads.IsInterstitialAvailable + " ]");
+                this.defaultInfo.Clone().AddInfo("Rewarded", "[ " + ads.IsRewardedVideoAvailable + " ]");
+                this.defaultTitle.Clone().AddTitle("--------------");
             }
 #endif
 

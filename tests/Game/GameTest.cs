@@ -1,0 +1,40 @@
+using System.Linq;
+using DalbeNix.Menus;
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// Base of the game tests: the host's game scene, started as the program starts it.
+/// </summary>
+public abstract class GameTest : EngineTest
+{
+    protected GameTest()
+    {
+        Launch();
+    }
+
+    /// <summary>The program starts: the scene loads and its level with it.</summary>
+    protected void Launch()
+    {
+        GameScene.Register();
+        EngineHost.Start();
+        EngineHost.Advance(0.5f);
+    }
+
+    protected void Relaunch()
+    {
+        Restart();
+        Launch();
+    }
+
+    protected static string[] ShownMenus() =>
+        MenuManager.Instance.DisplayedMenus.Where(m => m.IsShown).Select(m => m.name).ToArray();
+
+    protected static string TextOf(string objectName) => GameObject.Find(objectName).GetComponent<TMP_Text>().text;
+
+    protected static void Click(string objectName)
+    {
+        EngineHost.Click(objectName);
+        EngineHost.Advance(0.5f);
+    }
+}
