@@ -70,13 +70,22 @@ namespace DalbeNix.Orion
             noon.text = $"{field.DeclaringType}.{field.Name}";
         }
 
+        public virtual void UnWatch()
+        {
+            watchButtonBack.color = Color.white;
+            sizeAnim.enabled = false;
+
+            watchButton.onClick.RemoveAllListeners();
+            watchButton.onClick.AddListener(Watch);
+        }
+
         public virtual void Write(object v)
         {
             if (!Valid()) return;
             Field().SetValue(target, v);
         }
 
-        public virtual void Edit(object v) { }
+        public virtual void Edit(object v) { Write(v); onEdit?.Invoke(); }
         
         public FieldInfo Field() => this.target.GetType().GetField(this.field);
         
@@ -104,7 +113,7 @@ namespace DalbeNix.Orion
                 Mathf.LerpAngle(
                     watchButtonIcon.rectTransform.localEulerAngles.z,
                     linked ? 90 : 0,
-                    sizeAnim.smoothSpeed * Time.unscaledDeltaTime));
+                    sizeAnim.speed * Time.unscaledDeltaTime));
         }
     }
 }

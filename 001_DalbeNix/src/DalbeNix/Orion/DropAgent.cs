@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -27,6 +28,11 @@ namespace DalbeNix.Orion
             
             if (this.values != null)
                 value = (int) Convert.ChangeType(Value(), typeof(int));
+
+            dropdown.ClearOptions();
+            if (this.values != null)
+                dropdown.AddOptions(new List<string>(Enum.GetNames(field.FieldType)));
+            dropdown.value = (int) value;
             
             dropdown.transform.SetParent(watchButtonIcon.transform.parent, false);
             dropdown.transform.localScale = Vector3.one;

@@ -47,10 +47,12 @@ namespace DalbeNix.Orion
 
         private static void Field(MonoBehaviour mono, string field, Command attribute)
         {
+            GameObject.FindObjectOfType<OrionGUI>().Agent(mono, field, attribute);
         }
 
         private static void Method(MonoBehaviour mono, MethodInfo info, Command attribute)
         {
+            GameObject.FindObjectOfType<OrionGUI>().Agent(mono, info.Name, attribute);
         }
 
         private static Minion GetMinion(MonoBehaviour mono)
@@ -99,6 +101,7 @@ namespace DalbeNix.Orion
                             field = field.Name,
                             attribute = attribute
                         });
+                        Field(mono, field.Name, attribute);
                     }
 
                     var methods = mono.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
@@ -114,6 +117,7 @@ namespace DalbeNix.Orion
                             info = method,
                             attribute = attribute
                         });
+                        Method(mono, method, attribute);
                     }
                 }
         }

@@ -49,6 +49,7 @@ namespace DalbeNix.Orion
 					a.Load();
 				}
 			}
+			Orion.Scan(FindObjectsOfType<MonoBehaviour>());
 		}
 		public void OpenAgents()
 		{
@@ -127,13 +128,14 @@ namespace DalbeNix.Orion
 			minions.Clear();
 			LayoutRebuilder.ForceRebuildLayoutImmediate(agentsPanel);
 		}
-		public Agent Agent(MonoBehaviour m, string f, Command attribute)
+		public Agent Agent(MonoBehaviour m, string f, Orion.Command attribute)
 		{
 			GameObject mO = Instantiate(minionAgent, agentsPanel);
 			Minion agent = mO.GetComponent<Minion>();
-			agent.m = m;
-			agent.f = f;
+			agent.target = m;
+			agent.field = f;
 			agent.command = attribute;
+			agent.Load();
 			minions.Add(agent);
 			LayoutRebuilder.ForceRebuildLayoutImmediate(agentsPanel);
 			return agent;

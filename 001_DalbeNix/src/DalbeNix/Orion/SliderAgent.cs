@@ -18,10 +18,9 @@ namespace DalbeNix.Orion
 			slider.minValue = min;
 			slider.maxValue = max;
 			range = new Vector2(min, max);
-			if (f != "")
+			if (field != "")
 			{
-				AccessTools.Field t = new AccessTools.Field(m.GetType(), f);
-				slider.value = (float)t.GetValue(m);
+				slider.value = (float)Value();
 			}
 			minText.text = min.ToString();
 			maxText.text = max.ToString();
@@ -39,14 +38,12 @@ namespace DalbeNix.Orion
 		{
 			if (pointed == true)
 			{
-				AccessTools.Field t = new AccessTools.Field(m.GetType(), f);
-				t.SetValue(m, slider.value);
+				Write(slider.value);
 				currentText.text = slider.value.ToString();
 			}
 			else
 			{
-				AccessTools.Field t = new AccessTools.Field(m.GetType(), f);
-				slider.value = (float)t.GetValue(m);
+				slider.value = (float)Value();
 				currentText.text = slider.value.ToString();
 			}
 		}

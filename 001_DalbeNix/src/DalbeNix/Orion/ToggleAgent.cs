@@ -11,17 +11,16 @@ namespace DalbeNix.Orion
 		public NiceToggle niceToggle;
 		public override void Load()
 		{
-			if (f != "")
+			if (field != "")
 			{
-				AccessTools.Field t = new AccessTools.Field(m.GetType(), f);
-				niceToggle.onValueChanged.AddListener(delegate (bool b)
+				niceToggle.pressed += delegate (bool b)
 				{
-					t.SetValue(m, b);
-				});
-				niceToggle.SetIsOn((bool)t.GetValue(m));
+					Write(b);
+				};
+				niceToggle.Initialize((bool)Value());
 			}
-			if (text != "")
-				tmpText.text = text;
+			if (field != "")
+				noon.text = field;
 			else transform.Find("TMPText").gameObject.SetActive(false);
 		}
 	}

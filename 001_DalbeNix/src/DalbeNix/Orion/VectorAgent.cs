@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -27,24 +28,25 @@ namespace DalbeNix.Orion
 			{
 				InputFieldAgent input = inputs[i];
 				string placeholder = "";
-				if (input.value == Value.Value1)
+				if (input.value == Telbetor.Mayo.Dto.Value.Value1)
 					placeholder = "X";
-				else if (input.value == Value.Value2)
+				else if (input.value == Telbetor.Mayo.Dto.Value.Value2)
 					placeholder = "Y";
-				else if (input.value == Value.Value3)
+				else if (input.value == Telbetor.Mayo.Dto.Value.Value3)
 					placeholder = "Z";
-				else if (input.value == Value.Value4)
+				else if (input.value == Telbetor.Mayo.Dto.Value.Value4)
 					placeholder = "Count";
 				input.transform.GetChild(0).GetComponent<Text>().text = placeholder;
 				if (placeholder != "Count")
 				{
 					input.GetComponent<InputField>().characterValidation = InputField.CharacterValidation.Decimal;
+					input.GetComponent<InputField>().text = ((Vector3)Value())["XYZ".IndexOf(placeholder)].ToString(CultureInfo.InvariantCulture);
 				}
 				else
 				{
 					input.GetComponent<InputField>().characterValidation = InputField.CharacterValidation.Integer;
 				}
-				input.onEndEdit.AddListener(c =>
+				input.GetComponent<InputField>().onEndEdit.AddListener(c =>
 				{
 					Compile();
 				});
@@ -59,16 +61,17 @@ namespace DalbeNix.Orion
 				string str = input.GetComponent<InputField>().text;
 				if (str != "")
 				{
-					if (input.value == Value.Value1)
+					if (input.value == Telbetor.Mayo.Dto.Value.Value1)
 						x = MayoParser.ToFloat(str);
-					else if (input.value == Value.Value2)
+					else if (input.value == Telbetor.Mayo.Dto.Value.Value2)
 						y = MayoParser.ToFloat(str);
-					else if (input.value == Value.Value3)
+					else if (input.value == Telbetor.Mayo.Dto.Value.Value3)
 						z = MayoParser.ToFloat(str);
-					else if (input.value == Value.Value4)
+					else if (input.value == Telbetor.Mayo.Dto.Value.Value4)
 						count = MayoParser.ToInt(str);
 				}
 			}
+			Write(new Vector3(x, y, z));
 		}
 	}
 }
