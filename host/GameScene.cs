@@ -10,6 +10,7 @@ using DalbeNix.Menus;
 using DalbeNix.Menus.Transitions;
 using Game;
 using Menus;
+using RootMotion.Dynamics;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -18,7 +19,8 @@ using Level = Game.Level;
 
 /// <summary>
 /// The game scene and its assets, made in code as the Unity scene and its prefabs hold them: the
-/// managers, the menus and two worlds of levels (3 and 2) with their configs.
+/// managers, the menus and two worlds of levels (3 and 2) with their configs; each level's arena
+/// holds the two fighters.
 /// </summary>
 public static class GameScene
 {
@@ -29,25 +31,45 @@ public static class GameScene
     private static Transition fadeIn, fadeOut;
     private static MenuList menuList;
     private static LevelDisplay levelDisplay;
+    private static GameObject hitFx, hadouken, attackButton, emptyButton;
 
     /// <summary>Makes the assets and registers the scene (build index 0).</summary>
     public static void Register()
     {
-        var attacks = new[] { Attack("Punch", Color.red), Attack("Kick", Color.blue), Attack("Uppercut", Color.yellow) };
+        var attacks = new[] { Attack("Punch", Color.red, 20f, 0.5f), Attack("Kick", Color.blue, 30f, 1.5f), Attack("Uppercut", Color.yellow, 40f, 3f, 3f, Game.Attack.AttackFx.UPPERCUT) };
+        var fireball = Attack("Hadouken", Color.white, 30f, 3f);
         string[] opponents = { "Ryo", "Kenji", "Master Sho", "Lin", "Grand Master" };
+        hitFx = EngineHost.Prefab("HitFx", go => go.AddComponent<ParticleSystem>());
+        hadouken = EngineHost.Prefab("Hadouken", go =>
+        {
+            var collider = go.AddComponent<SphereCollider>();
+            (collider.isTrigger, collider.center, collider.radius) = (true, Vector3.up, 0.3f);
+            Set(go.AddComponent<Hadouken>(), ("speed", 0.1f), ("collider", collider),
+                ("HitPs", Fx(go.transform, "Hit")), ("MovePs", Fx(go.transform, "Move")));
+        });
+        attackButton = EngineHost.Prefab("AttackButton", go =>
+        {
+            var button = go.AddComponent<AttackButton>();
+            (button.button, button.slider, button.tutoUi, button.OnDown) = (go.AddComponent<Button>(), Child<Slider>(go.transform, "Cooldown"), Child<Image>(go.transform, "TutoHand").gameObject, new UnityEvent());
+            button.button.onClick.AddListener(button.OnTap);
+            Set(button, ("icon", Child<Image>(go.transform, "Icon")), ("attackName", Text(go.transform, "Name")), ("colorBG", go.AddComponent<Image>()));
+        });
+        emptyButton = EngineHost.Prefab("EmptyButton", go => go.AddComponent<RectTransform>());
         var datas = new List<LevelData>();
         configs = new LevelConfig[opponents.Length];
         for (int i = 0; i < opponents.Length; i++)
         {
-            var prefab = EngineHost.Prefab("Arena " + (i + 1), go => go.AddComponent<PrefabLevelExample>());
+            bool boss = i == 2 || i == 4;
+            var prefab = Arena(i + 1, boss);
             datas.Add(EngineHost.Asset<PrefabLevelData>("Level " + (i + 1), d => Set(d, ("m_levelRef", prefab.GetComponent<PrefabLevelExample>()), ("m_id", "level_" + (i + 1)))));
             configs[i] = EngineHost.Asset<LevelConfig>("Config " + (i + 1), c =>
             {
                 c.level = prefab.GetComponent<PrefabLevelExample>();
                 c.opponentName = opponents[i];
                 c.playerAttacks = new List<Attack>(attacks[..Math.Min(3, i + 2)]);
-                c.opponentAttacks = new List<Attack>(attacks[..2]);
-                c.boss = i == 2 || i == 4;
+                c.opponentAttacks = new List<Attack>(boss ? new[] { attacks[0], attacks[1], fireball } : attacks[..2]);
+                (c.opponentHealth, c.opponentBaseDamage, c.opponentMinCD, c.opponentMaxCD) = (40f + 20f * i, 1.5f, 1f, 1.5f);
+                c.boss = boss;
                 c.newStyle = i == 1 || i == 3;
                 c.styleName = i == 1 ? "Tiger" : "Crane";
             });
@@ -93,6 +115,7 @@ public static class GameScene
         gameUI.inputs = Child<RectTransform>(body, "Inputs").gameObject;
         gameUI.fightInputs = Child<RectTransform>(body, "FightInputs").gameObject;
         gameUI.PlayerSlider = Child<Slider>(body, "PlayerHP");
+        gameUI.PlayerSlider.maxValue = 100f;
         gameUI.OpponentSlider = Child<Slider>(body, "OpponentHP");
         gameUI.combotext = Text(body, "Combo");
         gameUI.ComboAnimator = gameUI.combotext.gameObject.AddComponent<Animator>();
@@ -122,13 +145,73 @@ public static class GameScene
             ("goButton", Button(body, "Go", home.Close).gameObject), ("StyleName", Text(popupStyle, "StyleName")),
             ("worldNamePopup", Text(popupWorld, "WorldName")), ("worldImagePopup", Child<Image>(popupWorld, "WorldImage")));
 
+        Set(new GameObject("FightInput").AddComponent<FightInput>(), ("AttackButtonPrefab", attackButton.GetComponent<AttackButton>()), ("EmptyButtonPrefab", emptyButton));
+        var cam = Part(null, "FightCam", new Vector3(0f, 1.5f, -4f)).AddComponent<FightCam>();
+        Set(cam, ("gameplayCam", Part(cam.transform, "GameplayCam", Vector3.zero).transform), ("finishCam", Part(cam.transform, "FinishCam", Vector3.right).transform));
+
         Menu<TransitionNextWorld>("TransitionNextWorld", out _);
         Menu<TransitionNextLevel>("TransitionNextLevel", out _);
         Menu<TransitionRestartLevel>("TransitionRestartLevel", out _);
     }
 
-    private static Attack Attack(string name, Color color) =>
-        EngineHost.Asset<Attack>(name, a => { a.AttackName = name; a.buttonColor = color; a.icon = Sprite(name); });
+    /// <summary>An attack: a lunge of 0.2 over 0.3 s, then 0.4 s before the next move; the Hadouken is thrown, not struck.</summary>
+    private static Attack Attack(string name, Color color, float damage, float coolDown, float jump = 0f, Attack.AttackFx fx = default) =>
+        EngineHost.Asset<Attack>(name, a =>
+        {
+            (a.AttackName, a.buttonColor, a.icon, a.AnimatorTrigger, a.offensive) = (name, color, Sprite(name), name, name != "Hadouken");
+            (a.damageFactor, a.coolDown, a.moveCoolDown, a.hMoove, a.hMoveDuration, a.jumpPower, a.Fx) = (damage, coolDown, 0.4f, 0.2f, 0.3f, jump, fx);
+        });
+
+    /// <summary>A level's arena: the player on the left facing right, the opponent (a boss or not) facing it.</summary>
+    private static GameObject Arena(int number, bool boss) => EngineHost.Prefab("Arena " + number, go =>
+    {
+        go.AddComponent<PrefabLevelExample>();
+        Fighter player = Fighter(go.transform, "Player", -0.6f), opponent = Fighter(go.transform, "Opponent", 0.6f);
+        (opponent.ai, opponent.tag) = (true, "Enemy");
+        Set<MonoBehaviour>(boss ? opponent.gameObject.AddComponent<BossController>() : opponent.gameObject.AddComponent<EnemyController>(), ("animator", opponent.GetComponent<Animator>()));
+        Set(player, ("opponent", opponent));
+        Set(opponent, ("opponent", player));
+    });
+
+    /// <summary>A fighter with its hurt box (its body, 0.8 wide) and its hit box (its fist, 0.7 in front); its clips throw a Hadouken 0.3 s in.</summary>
+    private static Fighter Fighter(Transform arena, string name, float x)
+    {
+        var go = Part(arena, name, new Vector3(x, 0f, 0f));
+        go.transform.rotation = Quaternion.Euler(0f, x < 0f ? 90f : -90f, 0f);
+        go.AddComponent<Animator>().AddEvent("Hadouken", 0.3f, "Spawn");
+        go.AddComponent<HadoSpawner>().HadoPrefab = hadouken;
+        var fighter = go.AddComponent<Fighter>();
+        (fighter.puppetMaster, fighter._rigidbody, fighter.HitParticle) = (go.AddComponent<PuppetMaster>(), go.AddComponent<Rigidbody>(), hitFx);
+        (fighter._rigidbody.useGravity, fighter._rigidbody.drag) = (false, 5f);
+        fighter.Head = Part(go.transform, "Head", new Vector3(0f, 1.7f, 0f)).transform;
+        fighter.hurtBox = Box<HurtBox>(go.transform, "HurtBox", Vector3.zero, new Vector3(0.8f, 2f, 0.8f), false);
+        fighter.hurtBox.fighter = fighter;
+        var hand = Part(go.transform, "Hand", new Vector3(0f, 1f, 0.7f)).transform;
+        var hitBox = Box<HitBox>(go.transform, "HitBox", hand.localPosition, Vector3.one * 0.4f, true);
+        hitBox.fighter = fighter;
+        Set(hitBox, ("bodyParent", hand), ("knockBack", 1f));
+        return Set(fighter, ("hurtDashRange", 0.4f), ("skinedMesh", Part(go.transform, "Mesh", Vector3.zero)), ("jumpFx", Fx(go.transform, "JumpFx")),
+            ("dodgeFx", Fx(go.transform, "DodgeFx")), ("uppercutFx", Fx(go.transform, "UppercutFx")));
+    }
+
+    /// <summary>A box collider on its own object: a trigger (a hit box, off until an attack) or a solid body 1 up.</summary>
+    private static T Box<T>(Transform parent, string name, Vector3 position, Vector3 size, bool trigger) where T : Component
+    {
+        var box = Part(parent, name, position).AddComponent<BoxCollider>();
+        (box.center, box.size, box.isTrigger, box.enabled) = (trigger ? Vector3.zero : Vector3.up, size, trigger, !trigger);
+        return box.gameObject.AddComponent<T>();
+    }
+
+    private static ParticleSystem Fx(Transform parent, string name) => Part(parent, name, Vector3.zero).AddComponent<ParticleSystem>();
+
+    /// <summary>An object of the 3D world at that local position.</summary>
+    private static GameObject Part(Transform parent, string name, Vector3 position)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        go.transform.localPosition = position;
+        return go;
+    }
 
     private static Sprite Sprite(string name)
     {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): physics. Colliders are boxes aligned on the world
-// axes (a sphere is its bounding box); each fixed step moves the rigidbodies by their velocity,
+// axes (a sphere is its bounding box); each fixed step moves the rigidbodies by their velocity (less their drag),
 // then sends OnTriggerEnter/Exit or OnCollisionEnter/Exit to both objects of each pair, one with
 // a rigidbody, that starts or stops overlapping. Bodies are not pushed apart.
 using System.Collections.Generic;
@@ -60,6 +60,7 @@ namespace UnityEngine
         public Vector3 velocity;
         public bool isKinematic;
         public bool useGravity = true;
+        public float drag;
 
         static Rigidbody() => PlayerLoop.AddHook(LoopPhase.Fixed, Physics.Simulate);
     }
@@ -74,6 +75,7 @@ namespace UnityEngine
             foreach (var body in objects.SelectMany(g => g.GetComponents<Rigidbody>()).Where(b => !b.isKinematic))
             {
                 if (body.useGravity) body.velocity += new Vector3(0f, -9.81f, 0f) * Time.fixedDeltaTime;
+                body.velocity *= Mathf.Clamp01(1f - body.drag * Time.fixedDeltaTime);
                 body.transform.position += body.velocity * Time.fixedDeltaTime;
             }
             var colliders = objects.SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled).ToList();

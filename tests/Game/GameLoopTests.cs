@@ -32,6 +32,7 @@ public class GameLoopTests : GameTest
     [Fact]
     public void ALevelTimesOutIntoTheRestartTransitionAndLoadsAgain()
     {
+        WinLooseManager.Instance.endDelay = 2f;
         Click("Start");
         EngineHost.Advance(WinLooseManager.Instance.endDelay + 0.6f);
         Assert.Contains(MenuManager.Instance.GetMenu<TransitionRestartLevel>(), MenuManager.Instance.DisplayedMenus);

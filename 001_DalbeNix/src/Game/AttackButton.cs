@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using DG.Tweening;
 using UnityEngine.Events;
 using Il2CppDummyDll;
 
@@ -14,12 +13,21 @@ namespace Game
 		[Address(RVA = "0xF8B854", Offset = "0xF8B854", VA = "0xF8B854")]
 		public void Initialize(Attack _attack, bool tuto = false)
 		{
+			attack = _attack;
+			icon.sprite = _attack.icon;
+			attackName.text = _attack.AttackName;
+			colorBG.color = _attack.buttonColor;
+			tutoUi.SetActive(tuto);
+			slider.value = 0f;
+			interactable = true;
 		}
 
 		[Token(Token = "0x60000D2")]
 		[Address(RVA = "0xF8B97C", Offset = "0xF8B97C", VA = "0xF8B97C")]
 		public void OnTap()
 		{
+			if (interactable)
+				OnDown.Invoke();
 		}
 
 		[SerializeField]

@@ -10,12 +10,25 @@ namespace Game
 		[Address(RVA = "0xF99114", Offset = "0xF99114", VA = "0xF99114")]
 		private void Start()
 		{
+			startPos = transform.position;
 		}
 
 		[Token(Token = "0x60000D7")]
 		[Address(RVA = "0xF99178", Offset = "0xF99178", VA = "0xF99178")]
 		private void Update()
 		{
+			if (!FighterA || !FighterB)
+				return;
+
+			// Keeps its start's offset from the middle of the two fighters; a reset goes there at once.
+			targetPos = startPos + (FighterA.position + FighterB.position) / 2f;
+			smoothPos = reset ? targetPos : Vector3.SmoothDamp(smoothPos, targetPos, ref velocity, 0.3f);
+			reset = false;
+			transform.position = smoothPos;
+
+			// The finish camera takes over once the fight is over.
+			gameplayCam.gameObject.SetActive(active);
+			finishCam.gameObject.SetActive(!active);
 		}
 
 		[Token(Token = "0x40000D0")]

@@ -1,12 +1,11 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
-using TMPro;
 using Il2CppDummyDll;
 using RootMotion.Dynamics;
+using DalbeNix.Menus;
+using Menus;
 using Random = UnityEngine.Random;
 
 namespace Game
@@ -18,12 +17,48 @@ namespace Game
 		[Address(RVA = "0xF9AAAC", Offset = "0xF9AAAC", VA = "0xF9AAAC")]
 		private void Start()
 		{
+			config = Level.currentConfig;
+			animator = GetComponent<Animator>();
+			fightInput = FindObjectOfType<FightInput>();
+			fightCam = FindObjectOfType<FightCam>();
+			GameUI _gameUI = MenuManager.Instance.GetMenu<GameUI>();
+
+			// The opponent's health is the level's; the player's is its slider's full value.
+			slider = ai ? _gameUI.OpponentSlider : _gameUI.PlayerSlider;
+			maxHp = ai ? config.opponentHealth : slider.maxValue;
+			hp = maxHp;
+			slider.maxValue = maxHp;
+			slider.value = hp;
+
+			availableAttacks = new List<int>();
+			for (int i = 0; i < (ai ? config.opponentAttacks : config.playerAttacks).Count; i++)
+				availableAttacks.Add(i);
+
+			if (ai)
+				fightCam.FighterB = transform;
+			else
+			{
+				fightCam.FighterA = transform;
+				fightInput.playerFighter = this;
+			}
+			fightCam.active = true;
+			fightCam.reset = true;
+
+			gravity = 9.81f;
+			aiTimer = Random.Range(config.opponentMinCD, config.opponentMaxCD);
+			ready = true;
 		}
 
 		[Token(Token = "0x60000F3")]
 		[Address(RVA = "0xF9B174", Offset = "0xF9B174", VA = "0xF9B174")]
 		private void OnAnimatorIK(int layerIndex)
 		{
+			// The right hand and the left foot reach for the opponent's head as much as the clip
+			// weighs them.
+			animator.SetIKPositionWeight(AvatarIKGoal.RightHand, rightHandIk);
+			animator.SetIKPosition(AvatarIKGoal.RightHand, opponent.Head.position);
+			animator.SetIKPositionWeight(AvatarIKGoal.LeftFoot, leftFoot);
+			animator.SetIKPosition(AvatarIKGoal.LeftFoot, opponent.Head.position);
 		}
 
 		[Token(Token = "0x60000F4")]
@@ -31,25 +66,81 @@ namespace Game
 		[AttributeAttribute(Name = "IteratorStateMachineAttribute", RVA = "0x301F54", Offset = "0x301F54")]
 		private IEnumerator CoolDownAttack(int attackIndex)
 		{
-			return null;
+			availableAttacks.Remove(attackIndex);
+			yield return new WaitForSeconds(currentAttack.coolDown);
+			availableAttacks.Add(attackIndex);
 		}
 
 		[Token(Token = "0x60000F5")]
 		[Address(RVA = "0xF9B394", Offset = "0xF9B394", VA = "0xF9B394")]
 		private void FixedUpdate()
 		{
+			deltaTime = Time.deltaTime;
+
+			// The puppet goes limp while hurt and falls while down or out.
+			puppetMaster.muscleWeight = Mathf.SmoothDamp(puppetMaster.muscleWeight, hurt ? 0.3f : 1f, ref muscleWeightVel, 0.1f);
+			puppetMaster.pinWeight = Mathf.SmoothDamp(puppetMaster.pinWeight, ready ? 1f : 0f, ref pinWeightVel, 0.2f);
+
+			if (!GameManager.Instance.Running)
+				return;
+
+			float _distance = Vector3.Distance(transform.position, opponent.transform.position);
+			close = _distance < 1f;
+			far = _distance > 1.25f;
+
+			// Hit boxes are live while an offensive attack moves.
+			foreach (HitBox _hitBox in GetComponentsInChildren<HitBox>())
+				_hitBox.GetComponent<Collider>().enabled = attackDuration > 0f && !hurt && currentAttack.offensive;
+
+			// A move goes on for its duration, but not closer than close; out of it, a fighter walks in
+			// when far.
+			Vector3 _position = transform.position;
+			if (attackDuration > 0f)
+			{
+				attackDuration -= deltaTime;
+				if (hSpeed < 0f || !close)
+					_position += OpponentDir() * hSpeed * deltaTime;
+			}
+			else
+			{
+				hurt = false;
+				if (far && ready)
+					_position += OpponentDir() * deltaTime;
+			}
+
+			// Jumps fall back to the ground.
+			_position.y += vSpeed * deltaTime;
+			vSpeed = _position.y > 0f ? vSpeed - gravity * deltaTime : 0f;
+			_position.y = Mathf.Max(_position.y, 0f);
+			transform.position = _position;
+
+			moveCoolDown -= deltaTime;
+
+			if (ai && !far)
+			{
+				aiTimer -= deltaTime;
+				if (aiTimer <= 0f && availableAttacks.Count > 0)
+				{
+					aiTimer = Random.Range(config.opponentMinCD, config.opponentMaxCD);
+					PerformAttack(availableAttacks[Random.Range(0, availableAttacks.Count)]);
+				}
+			}
 		}
 
 		[Token(Token = "0x60000F6")]
 		[Address(RVA = "0xF9BDF4", Offset = "0xF9BDF4", VA = "0xF9BDF4")]
 		private void HorizontalMove(float range, float duration)
 		{
+			// Towards the opponent; a negative range moves away.
+			hSpeed = range / duration;
+			attackDuration = duration;
 		}
 
 		[Token(Token = "0x60000F7")]
 		[Address(RVA = "0xF9BF20", Offset = "0xF9BF20", VA = "0xF9BF20")]
 		public void Teleport()
 		{
+			StartCoroutine(TPCouroutine());
 		}
 
 		[Token(Token = "0x60000F8")]
@@ -57,20 +148,41 @@ namespace Game
 		[AttributeAttribute(Name = "IteratorStateMachineAttribute", RVA = "0x301FC0", Offset = "0x301FC0")]
 		private IEnumerator TPCouroutine()
 		{
-			return null;
+			// Vanishes, then comes back in front of the opponent.
+			skinedMesh.SetActive(false);
+			dodgeFx.Play();
+			invincible = true;
+			yield return new WaitForSeconds(0.3f);
+			transform.position = opponent.transform.position - OpponentDir();
+			skinedMesh.SetActive(true);
+			invincible = false;
 		}
 
 		[Token(Token = "0x60000F9")]
 		[Address(RVA = "0xF9BD80", Offset = "0xF9BD80", VA = "0xF9BD80")]
 		private Vector3 OpponentDir()
 		{
-			return default(Vector3);
+			Vector3 _direction = opponent.transform.position - transform.position;
+			_direction.y = 0f;
+			return _direction.normalized;
 		}
 
 		[Token(Token = "0x60000FA")]
 		[Address(RVA = "0xF9BFC8", Offset = "0xF9BFC8", VA = "0xF9BFC8")]
 		public void Hit(bool counts = true)
 		{
+			// An attack counts once in the combo, a multi attack at each of its hits.
+			if (!counts || (counted && !currentAttack.multi))
+				return;
+
+			counted = true;
+			comboCounter++;
+			if (!ai)
+				fightInput.UpdateCombo(comboCounter);
+
+			if (comboCoolDownRoutine != null)
+				StopCoroutine(comboCoolDownRoutine);
+			comboCoolDownRoutine = StartCoroutine(ComboCooldown());
 		}
 
 		[Token(Token = "0x60000FB")]
@@ -78,31 +190,80 @@ namespace Game
 		[AttributeAttribute(Name = "IteratorStateMachineAttribute", RVA = "0x30202C", Offset = "0x30202C")]
 		private IEnumerator ComboCooldown()
 		{
-			return null;
+			yield return new WaitForSeconds(1f);
+			comboCounter = 0;
+			if (!ai)
+				fightInput.EndCombo();
 		}
 
 		[Token(Token = "0x60000FC")]
 		[Address(RVA = "0xF9A3D0", Offset = "0xF9A3D0", VA = "0xF9A3D0")]
 		public void PerformAttack(int index)
 		{
+			if (!GameManager.Instance.Running || !ready || hurt || moveCoolDown > 0f || !availableAttacks.Contains(index))
+				return;
+
+			currentAttack = (ai ? config.opponentAttacks : config.playerAttacks)[index];
+			currentDamage = currentAttack.damageFactor * (ai ? config.opponentBaseDamage : 1f);
+			counted = false;
+			moveCoolDown = currentAttack.moveCoolDown;
+			animator.SetTrigger(currentAttack.AnimatorTrigger);
+			HorizontalMove(currentAttack.hMoove, currentAttack.hMoveDuration);
+			vSpeed += currentAttack.jumpPower;
+
+			ParticleSystem _fx = currentAttack.Fx == Attack.AttackFx.JUMP ? jumpFx
+				: currentAttack.Fx == Attack.AttackFx.DODGE ? dodgeFx
+				: currentAttack.Fx == Attack.AttackFx.UPPERCUT ? uppercutFx : null;
+			if (_fx)
+				_fx.Play();
+
+			StartCoroutine(CoolDownAttack(index));
+			if (!ai)
+				fightInput.StartCooldown(index, currentAttack.coolDown);
 		}
 
 		[Token(Token = "0x60000FD")]
 		[Address(RVA = "0xF9C10C", Offset = "0xF9C10C", VA = "0xF9C10C")]
 		public void HurtBody(float _damage, float knockBack = 1f, bool knockDown = false)
 		{
+			if (invincible)
+				return;
+
+			// The opponent's current attack weighs the blow, which throws this fighter back.
+			HorizontalMove(-hurtDashRange * knockBack, 0.2f);
+			Hurt(_damage * opponent.currentDamage, knockDown);
 		}
 
 		[Token(Token = "0x60000FE")]
 		[Address(RVA = "0xF9C5E0", Offset = "0xF9C5E0", VA = "0xF9C5E0")]
 		public void HurtHead(float _damage, float knockBack = 1f, bool knockDown = false)
 		{
+			// A blow to the head hurts twice as much as one to the body.
+			HurtBody(_damage * 2f, knockBack, knockDown);
 		}
 
 		[Token(Token = "0x60000FF")]
 		[Address(RVA = "0xF9C178", Offset = "0xF9C178", VA = "0xF9C178")]
 		private void Hurt(float amount, bool knockdown)
 		{
+			hurt = true;
+			hp -= amount;
+			slider.value = hp;
+			opponent.Hit();
+
+			// A KO ends the game: the player wins when the AI is out.
+			if (hp <= 0f)
+			{
+				invincible = true;
+				ready = false;
+				animator.SetTrigger("KO");
+				fightCam.active = false;
+				GameManager.Instance.EndGame(_victory: ai, _instant: true);
+			}
+			else if (knockdown)
+				knockDownRoutine = StartCoroutine(KnockDown(1.5f));
+			else
+				animator.SetTrigger("Hurt");
 		}
 
 		[Token(Token = "0x6000100")]
@@ -110,7 +271,15 @@ namespace Game
 		[AttributeAttribute(Name = "IteratorStateMachineAttribute", RVA = "0x302098", Offset = "0x302098")]
 		private IEnumerator KnockDown(float duration)
 		{
-			return null;
+			// Down and out of reach of blows until it gets up.
+			invincible = true;
+			ready = false;
+			animator.SetTrigger("KnockDown");
+			yield return new WaitForSeconds(duration);
+			animator.SetTrigger("GetUp");
+			invincible = false;
+			ready = true;
+			knockDownRoutine = null;
 		}
 
 		[SerializeField]
@@ -282,5 +451,14 @@ namespace Game
 		[Token(Token = "0x4000119")]
 		[FieldOffset(Offset = "0xA4")]
 		private FightCam fightCam;
+
+		public HurtBox hurtBox;
+
+		public Rigidbody _rigidbody;
+
+		/// <summary>
+		/// The effect a hit of this fighter leaves; a pooled one is moved and played again.
+		/// </summary>
+		public GameObject HitParticle;
 	}
 }

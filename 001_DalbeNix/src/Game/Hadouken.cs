@@ -16,9 +16,9 @@ namespace Game
             if (hited)
                 return;
             
-            // Moves a fixed step per physics tick along world forward, so speed is distance per
+            // Moves a fixed step per physics tick along its own forward, so speed is distance per
             // FixedUpdate rather than per second; a negative speed moves it backwards.
-            transform.position += Vector3.forward * speed;
+            transform.position += transform.forward * speed;
         }
 
         private void OnTriggerEnter(Collider other)

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DalbeNix.Core.DesignPatterns;
+using DalbeNix.ObjectPooling;
 namespace Game
 {
     public partial class HitBox : MonoBehaviour
@@ -33,7 +33,7 @@ namespace Game
                 fighter._rigidbody.velocity = (-fighter.transform.forward) * knockBack;
 
                 // An enemy striking a shield restarts the level through the event system.
-                if (!fighter.isPlayer)
+                if (fighter.ai)
                     Event.SendMessage("RestartLevel");
             }
                 

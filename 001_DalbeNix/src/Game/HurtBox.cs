@@ -9,11 +9,15 @@ namespace Game
         public bool shield;
 
         /// <summary>
-        /// Forwards to the owning fighter; callers check head and shield themselves.
+        /// Forwards to the owning fighter, as a blow to its head or to its body; callers check head
+        /// and shield themselves.
         /// </summary>
         public void Hurt(float _damage, float knockBack, bool knockDown = false)
         {
-            fighter.Hurted(_damage, knockBack, knockDown);
+            if (head)
+                fighter.HurtHead(_damage, knockBack, knockDown);
+            else
+                fighter.HurtBody(_damage, knockBack, knockDown);
         }
     }
 }
