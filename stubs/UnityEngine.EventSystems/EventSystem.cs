@@ -29,7 +29,6 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
         public Vector2 position { get; set; }
-        public int pointerId { get; set; }
         public GameObject pointerPress { get; set; }
     }
 

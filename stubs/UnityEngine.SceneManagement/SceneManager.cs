@@ -49,9 +49,6 @@ namespace UnityEngine.SceneManagement
         public string path => m_Data?.path;
         public int buildIndex => m_Data?.buildIndex ?? -1;
         public bool isLoaded => m_Data != null && m_Data.isLoaded;
-        public int rootCount => m_Data?.roots.Count ?? 0;
-
-        public bool IsValid() => m_Data != null;
 
         public GameObject[] GetRootGameObjects() => m_Data == null ? new GameObject[0] : m_Data.roots.Where(g => !g.m_Destroyed).ToArray();
 
@@ -82,7 +79,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
 
-        public static int sceneCount => loaded.Count;
         public static int sceneCountInBuildSettings => buildScenes.Count;
 
         static SceneManager()
@@ -125,8 +121,6 @@ namespace UnityEngine.SceneManagement
             go.m_Scene = null;
         }
 
-        internal static int RootIndex(GameObject go) => go.m_Scene?.roots.IndexOf(go) ?? 0;
-
         internal static void SetRootIndex(GameObject go, int index)
         {
             var roots = go.m_Scene?.roots;
@@ -168,8 +162,6 @@ namespace UnityEngine.SceneManagement
             active = scene.Data;
             return true;
         }
-
-        public static Scene GetSceneAt(int index) => new Scene(loaded[index]);
 
         public static Scene GetSceneByName(string name) => new Scene(loaded.FirstOrDefault(s => s.name == name || s.path == name));
 
@@ -305,7 +297,6 @@ namespace UnityEngine
         private float m_Progress;
 
         public bool allowSceneActivation = true;
-        public int priority;
         public event Action<AsyncOperation> completed;
 
         internal AsyncOperation(Action complete, bool waitsForActivation)

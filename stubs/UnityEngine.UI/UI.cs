@@ -40,7 +40,6 @@ namespace UnityEngine.UI
         [SerializeField] private Graphic m_TargetGraphic;
 
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
         public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
 
         public virtual bool IsInteractable() => m_Interactable;
@@ -164,7 +163,6 @@ namespace UnityEngine
     public sealed partial class Canvas : Behaviour
     {
         public RenderMode renderMode { get; set; }
-        public int sortingOrder { get; set; }
     }
 
     public sealed partial class CanvasGroup : Behaviour

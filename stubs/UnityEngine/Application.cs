@@ -17,12 +17,6 @@ namespace UnityEngine
         Exception = 4
     }
 
-    public enum RuntimePlatform
-    {
-        Android = 11,
-        IPhonePlayer = 8
-    }
-
     public static partial class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -31,10 +25,7 @@ namespace UnityEngine
 
         public static string version => EngineHost.Version;
         public static bool isPlaying => true;
-        public static bool isEditor => false;
         public static bool isConsolePlatform => false;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static int targetFrameRate { get; set; } = -1;
 
         public static string persistentDataPath
         {
@@ -44,8 +35,6 @@ namespace UnityEngine
                 return EngineHost.PersistentDataPath;
             }
         }
-
-        public static void Quit() => EngineHost.QuitRequested = true;
 
         internal static void Log(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
 
@@ -62,7 +51,6 @@ namespace UnityEngine
         public static void LogError(object message) => Write(message, LogType.Error);
         public static void LogError(object message, Object context) => Write(message, LogType.Error);
         public static void LogException(Exception exception) => Write(exception, LogType.Exception);
-        public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args), LogType.Log);
 
         private static void Write(object message, LogType type)
         {
@@ -120,28 +108,10 @@ namespace UnityEngine
             if (values != null) File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
         }
 
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key)) Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         public static string GetString(string key, string defaultValue = "") =>
             Values.TryGetValue(key, out var v) && v.StartsWith("s:") ? v.Substring(2) : defaultValue;
 
         public static void SetString(string key, string value) => Set(key, "s:" + value);
-
-        public static int GetInt(string key, int defaultValue = 0) =>
-            Values.TryGetValue(key, out var v) && v.StartsWith("i:") ? int.Parse(v.Substring(2), CultureInfo.InvariantCulture) : defaultValue;
-
-        public static void SetInt(string key, int value) => Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture));
 
         public static float GetFloat(string key, float defaultValue = 0f) =>
             Values.TryGetValue(key, out var v) && v.StartsWith("f:") ? float.Parse(v.Substring(2), CultureInfo.InvariantCulture) : defaultValue;

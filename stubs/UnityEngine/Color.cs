@@ -73,12 +73,5 @@ namespace UnityEngine
             color = new Color(((value >> 24) & 0xFF) / 255f, ((value >> 16) & 0xFF) / 255f, ((value >> 8) & 0xFF) / 255f, (value & 0xFF) / 255f);
             return true;
         }
-
-        public static string ToHtmlStringRGB(Color color) =>
-            $"{Channel(color.r):X2}{Channel(color.g):X2}{Channel(color.b):X2}";
-
-        public static string ToHtmlStringRGBA(Color color) => ToHtmlStringRGB(color) + $"{Channel(color.a):X2}";
-
-        private static int Channel(float value) => Mathf.Clamp(Mathf.RoundToInt(value * 255f), 0, 255);
     }
 }

@@ -82,7 +82,6 @@ namespace UnityEngine
 
         public void StopAllCoroutines() => Coroutines.StopAll(this);
 
-        public static void print(object message) => Debug.Log(message);
     }
 
     /// <summary>Data objects: CreateInstance runs Awake and OnEnable, as loading an asset does.</summary>

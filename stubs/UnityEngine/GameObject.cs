@@ -141,6 +141,5 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             SceneManager.AllLiveGameObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
     }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static partial class Input
@@ -30,7 +29,6 @@ namespace UnityEngine
         private static readonly List<Touch> touchList = new List<Touch>();
 
         public static Vector3 mousePosition { get; internal set; }
-        public static bool touchSupported => true;
         public static int touchCount => touchList.Count;
         public static Touch[] touches => touchList.ToArray();
 

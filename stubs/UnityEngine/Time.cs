@@ -20,9 +20,6 @@ namespace UnityEngine
         public static float unscaledTime => (float)s_UnscaledTime;
         public static double unscaledTimeAsDouble => s_UnscaledTime;
         public static float unscaledDeltaTime => s_UnscaledDeltaTime;
-        public static float fixedTime => (float)s_FixedTime;
-        public static float realtimeSinceStartup => (float)s_UnscaledTime;
-        public static bool inFixedTimeStep => s_InFixedStep;
 
         internal static void Reset()
         {
