@@ -81,7 +81,13 @@ public static class GameScene
         fadeOut = Fade("Fade Out", 1f, 0f);
         menuList = EngineHost.Asset<MenuList>("Menus", l => Set(l, ("menus", new List<DalbeNix.Menus.Menu>
         {
-            EngineHost.Prefab(MenuIndex.CHOOSE_LVL_MENU.ToString(), go => { go.AddComponent<DalbeNix.Menus.Menu>(); Body(go); }).GetComponent<DalbeNix.Menus.Menu>()
+            // The level choice: its Play leaves it and the home screen for the start menu below.
+            EngineHost.Prefab(MenuIndex.CHOOSE_LVL_MENU.ToString(), go => { go.AddComponent<DalbeNix.Menus.Menu>(); Button(Body(go), "Play", () =>
+            {
+                var choice = DalbeNix.Menus.Menu.GetMenu(MenuIndex.CHOOSE_LVL_MENU);
+                choice.Parent.Hide();
+                choice.Hide();
+            }); }).GetComponent<DalbeNix.Menus.Menu>()
         })));
         levelDisplay = EngineHost.Prefab("Mark", go =>
         {

@@ -54,6 +54,8 @@ public static class Program
                 lines.Add($"  {text.name}: {text.text}");
             foreach (var slider in menu.GetComponentsInChildren<Slider>())
                 lines.Add($"  {slider.name}: {slider.value:0.##}/{slider.maxValue:0.##}");
+            var marks = Marks(menu);
+            if (marks.Length > 0) lines.Add("  marks: " + string.Join(" ", marks));
             var buttons = menu.GetComponentsInChildren<Button>().Where(b => b.interactable).Select(b => b.name).ToList();
             if (buttons.Count > 0) lines.Add("  buttons: " + string.Join(", ", buttons));
         }
@@ -61,4 +63,9 @@ public static class Program
         log.Clear();
         return string.Join("\n", lines);
     }
+
+    /// <summary>A menu's level bar: C completed, A active, U upcoming, * with a new style.</summary>
+    public static string[] Marks(Menu menu) => menu.GetComponentsInChildren<Game.LevelDisplay>().Select(m =>
+        (m.GetComponent<Image>().color == Color.green ? "C" : m.GetComponent<Image>().color == Color.yellow ? "A" : "U")
+        + (m.transform.Find("NewStyle").gameObject.activeSelf ? "*" : "")).ToArray();
 }

@@ -20,14 +20,14 @@ public class FightTests : GameTest
     /// <summary>The fight begins with the opponent standing still (no AI, no knock-back).</summary>
     private static void BeginAgainstAStill(string opponent = "Opponent")
     {
-        Click("Start");
+        Enter();
         Fighter(opponent).enabled = false;
     }
 
     [Fact]
     public void TapsKnockTheOpponentOutIntoTheWinMenuAndTheNextLevelAndAnIdlePlayerIsKnockedOut()
     {
-        Click("Start");
+        Enter();
         Assert.Equal((100f, 40f), (Value("PlayerHP"), Value("OpponentHP")));
         Tap("Punch");
         Tap("Punch");
@@ -41,8 +41,8 @@ public class FightTests : GameTest
         Assert.NotNull(GameObject.Find("FinishCam"));
 
         Click("Next");
-        Assert.Equal(new[] { "StartMenu" }, ShownMenus());
-        Click("Start");
+        Assert.Equal(new[] { "StartMenu", "HomeScreenMenu" }, ShownMenus());
+        Enter();
         Assert.Equal(("Level 2", 60f), (TextOf("LevelText"), Value("OpponentHP")));
         EngineHost.Advance(20f);
         Assert.Contains("LooseMenu", ShownMenus());
@@ -61,7 +61,7 @@ public class FightTests : GameTest
         Fighter("Opponent").enabled = true;
         HurtBox("Player").shield = true;
         EngineHost.Advance(2f);
-        Assert.Equal(new[] { "StartMenu" }, ShownMenus());
+        Assert.Equal(new[] { "StartMenu", "HomeScreenMenu" }, ShownMenus());
         Assert.Contains(Log, line => line.StartsWith("Progression time:"));
     }
 

@@ -11,37 +11,32 @@ using Xunit;
 
 public class GameMenusTests : GameTest
 {
-    private void StartAtLevel(int level)
-    {
-        SaveManager<GameSaveData>.Save(new GameSaveData { level = level }, "GameSave.json");
-        Relaunch();
-    }
-
-    private static string[] Marks(string menu) => MenuManager.Instance.GetMenu(menu).GetComponentsInChildren<LevelDisplay>()
-        .Select(m => $"{m.GetComponent<Image>().color == Color.yellow}{m.transform.Find("NewStyle").gameObject.activeSelf}@{((RectTransform)m.transform).anchoredPosition.x}").ToArray();
+    private static string Marks(string menu) => string.Join(" ", Program.Marks(MenuManager.Instance.GetMenu(menu)));
 
     [Fact]
-    public void LevelBarsMarkTheWorldsLevelsOneHundredApartWithTheirStyles()
+    public void EachLevelsHomeScreenAndWinMenuMarkTheLevelsOfItsWorldOneHundredApart()
     {
-        MenuManager.Instance.GetMenu<HomeScreenMenu>().Show();
-        EngineHost.Advance(0.5f);
-        Assert.Equal(new[] { "TrueFalse@50", "FalseTrue@150", "FalseFalse@250" }, Marks("HomeScreenMenu"));
-        Assert.True(GameObject.Find("HomeScreenMenu/Body/NewStyleLabel").activeSelf);
-
-        GameManager.Instance.EndGame(_victory: true, _instant: true);
-        EngineHost.Advance(0.5f);
-        Assert.Equal(new[] { 50f, 150f, 250f, 350f }, MenuManager.Instance.GetMenu("WinMenu").GetComponentsInChildren<LevelDisplay>()
+        Assert.Equal(new[] { 50f, 150f, 250f }, MenuManager.Instance.GetMenu("HomeScreenMenu").GetComponentsInChildren<LevelDisplay>()
             .Select(m => ((RectTransform)m.transform).anchoredPosition.x));
-        Assert.Equal("Level 1", MenuManager.Instance.GetMenu("WinMenu").GetComponentInChildren<TMP_Text>().text);
+        Assert.True(GameObject.Find("HomeScreenMenu/Body/NewStyleLabel").activeSelf);
+        foreach (var (level, marks) in new[] { (1, "A U* U"), (2, "C A U"), (3, "C C A"), (4, "A U"), (5, "C A") })
+        {
+            Assert.Equal(marks, Marks("HomeScreenMenu"));
+            Enter();
+            GameManager.Instance.EndGame(_victory: true, _instant: true);
+            EngineHost.Advance(0.5f);
+            Assert.Equal(("Level " + level, marks), (TextOf("WinMenu/Body/LevelText"), Marks("WinMenu")));
+            Click("Next");
+        }
     }
 
     [Fact]
-    public void HomeScreenShowsANewWorldThenItsNewStyleThenClosesToTheLevelChoice()
+    public void EachLoadOpensTheHomeScreenWithItsNewWorldThenItsNewStyleAndGoLeadsToTheStartMenu()
     {
         StartAtLevel(3);
-        MenuManager.Instance.GetMenu<HomeScreenMenu>().Show();
-        EngineHost.Advance(0.5f);
+        Assert.Equal(new[] { "StartMenu", "HomeScreenMenu" }, ShownMenus());
         Assert.Equal(("World 2", "Temple"), (TextOf("WorldNumber"), TextOf("WorldPopup/WorldName")));
+        Assert.False(GameObject.Find("Go"));
 
         Click("OK");
         Assert.Equal("Crane", TextOf("StyleName"));
@@ -49,6 +44,21 @@ public class GameMenusTests : GameTest
         Click("Claim");
         Click("Go");
         Assert.Contains(MenuIndex.CHOOSE_LVL_MENU.ToString(), ShownMenus());
+        Click("Play");
+        Assert.Equal(new[] { "StartMenu" }, ShownMenus());
+        Click("Start");
+        Assert.Equal(new[] { "GameUI" }, ShownMenus());
+    }
+
+    [Fact]
+    public void TheLoseMenuShowsTheWorldOfTheLevelLostAndHowFarThePlayerCameThroughIt()
+    {
+        StartAtLevel(4);
+        Enter();
+        GameManager.Instance.EndGame(_victory: false, _instant: true);
+        EngineHost.Advance(0.5f);
+        Assert.Equal(("World 2", "Next World"), (TextOf("LooseMenu/Body/LevelText"), TextOf("ProgressText")));
+        Assert.Equal(0.5f, GameObject.Find("LooseMenu/Body/Progress").GetComponent<Slider>().value);
     }
 
     [Fact]

@@ -1,5 +1,7 @@
 using System.Linq;
+using DalbeNix.Core.Save;
 using DalbeNix.Menus;
+using Game;
 using TMPro;
 using UnityEngine;
 
@@ -27,6 +29,13 @@ public abstract class GameTest : EngineTest
         Launch();
     }
 
+    /// <summary>A start of the program with a save at that level index.</summary>
+    protected void StartAtLevel(int level)
+    {
+        SaveManager<GameSaveData>.Save(new GameSaveData { level = level }, "GameSave.json");
+        Relaunch();
+    }
+
     protected static string[] ShownMenus() =>
         MenuManager.Instance.DisplayedMenus.Where(m => m.IsShown).Select(m => m.name).ToArray();
 
@@ -36,5 +45,12 @@ public abstract class GameTest : EngineTest
     {
         EngineHost.Click(objectName);
         EngineHost.Advance(0.5f);
+    }
+
+    /// <summary>The player leaves the home screen (its pop-ups, Go, then Play in the level choice) and starts the level.</summary>
+    protected static void Enter()
+    {
+        foreach (var button in new[] { "OK", "Claim", "Go", "Play", "Start" })
+            Click(button);
     }
 }

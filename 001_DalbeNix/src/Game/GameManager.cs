@@ -103,6 +103,7 @@ namespace Game
             Level.currentConfig.OnLoaded();
             
             startMenu.Show();
+            MenuManager.Instance.GetMenu<HomeScreenMenu>().Show();
             running = false;
             InputManager.Instance.ToggleState(true);
         }
@@ -256,8 +257,8 @@ namespace Game
         }
 
         /// <summary>
-        /// After the delay, opens one of three transitions: next world, next level or restart. Each
-        /// calls LoadLevel when done.
+        /// After the delay, opens one of three transitions: next world, next level or restart. The
+        /// first two go on to the next level as NextLevel does; the restart calls LoadLevel.
         /// </summary>
         private IEnumerator ShowEndGameMenu(bool _victory, float delay)
         {
@@ -267,18 +268,19 @@ namespace Game
             {
                 winMenu = MenuManager.Instance.GetMenu<WinMenu>();
 
-                // Example: Position 3 gives currentWorld 2, and the check below compares 3 against
-                // worlds[3].firstPositionLevel.
-                int currentWorld = levelManager.CurrentPlayerLevel.Position - 1;
-
                 var sequenceByWorld = levelManager.SequencesTable.GetSequenceOfType<LevelSequenceByWorld>();
+
+                // The world of the level won: the next world's transition opens when the next level
+                // is that world's first.
+                int currentWorld = sequenceByWorld.GetWorldIndex(levelManager.CurrentPlayerLevel.Level);
+
                 LevelSequenceByWorld.World[] worlds = sequenceByWorld.worlds;
 
                 // Keeps worlds[currentWorld + 1] inside the array; in the last world the
                 // next-level transition is used.
                 if (currentWorld < worlds.Length - 1)
                 {
-                    if (levelManager.CurrentPlayerLevel.Position >= worlds[currentWorld + 1].firstPositionLevel)
+                    if (levelManager.CurrentPlayerLevel.Position + 1 == worlds[currentWorld + 1].firstPositionLevel)
                     {
                         yield return new WaitForSeconds(winMenu.delayTransitionToNextWorld);
 
@@ -287,7 +289,7 @@ namespace Game
 
                         (MenuManager.Instance.GetMenu<TransitionNextWorld>()).Show(() =>
                         {
-                            LoadLevel();
+                            NextLevel();
                         });
                         // Stops here so the next-level transition is not opened as well.
                         yield break;
@@ -300,7 +302,7 @@ namespace Game
                 
                 (MenuManager.Instance.GetMenu<TransitionNextLevel>()).Show(() =>
                 {
-                    LoadLevel();
+                    NextLevel();
                  });
              }
             else

@@ -35,9 +35,10 @@ namespace Game
         {
             LevelDisplay levelDisplay;
 
-            // Example: Position 5 gives 4 completed marks normally and 3 on the win screen.
-            int fixRelativeLevel = winScreen ? 2 : 1;
-            for (int i = 0; i < LevelManager.Instance.CurrentPlayerLevel.Position - fixRelativeLevel; i++)
+            // The win menu opens before the level won is marked done, so both bars count the
+            // world's levels before the one played: for the fifth level, those before the fifth.
+            int fixRelativeLevel = 1;
+            for (int i = 0; i < currentWord.LocalIndex(Player.Instance.Character.CurrentIndex + 1 - fixRelativeLevel); i++)
             {
                 levelDisplay = Instantiate(LevelDisplayPrefab, transform);
                 levelDisplay.Setup(LevelDisplay.Completion.COMPLETED, false, false);

@@ -1,5 +1,6 @@
 using DalbeNix;
 using DalbeNix.Menus;
+using DalbeNix.LevelManager.Levels.LevelSequences;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,7 +22,15 @@ namespace Menus
 
 		public float delayTransitionToRestart;
 
+		/// <summary>
+		/// The world of the level lost, and the share of that world's levels won so far.
+		/// </summary>
 		protected override void OnShowStart() {
+			var levelManager = DalbeNix.LevelManager.LevelManager.Instance;
+			var world = Game.Level.currentConfig.level.worldRef;
+
+			SetCurrentLevelText(levelManager.SequencesTable.GetSequenceOfType<LevelSequenceByWorld>().GetWorldIndex(levelManager.CurrentPlayerLevel.Level));
+			UpdateProgressBar((float)world.LocalIndex(Game.Player.Instance.Character.CurrentIndex) / world.LevelCount);
 		}
 
 		protected override void OnShowEnd() {

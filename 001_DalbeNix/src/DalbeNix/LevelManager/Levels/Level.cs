@@ -31,12 +31,14 @@ namespace DalbeNix.LevelManager.Levels
         public LevelSequenceByWorld.World worldRef;
 
         /// <summary>
-        /// Called once the level is loaded: takes the world of the player's current level.
+        /// Called once the level is loaded: takes the world of the player's current level (past the
+        /// sequence's end, the first world, as GetWorldIndex gives).
         /// </summary>
         public void OnLoaded()
         {
             var levelManager = LevelManager.Instance;
-            worldRef = levelManager.SequencesTable.GetSequenceOfType<LevelSequenceByWorld>()?.GetWorld(levelManager.CurrentPlayerLevel.Level);
+            var sequence = levelManager.SequencesTable.GetSequenceOfType<LevelSequenceByWorld>();
+            worldRef = sequence?.worlds[sequence.GetWorldIndex(levelManager.CurrentPlayerLevel.Level)];
         }
 
         /// <summary>

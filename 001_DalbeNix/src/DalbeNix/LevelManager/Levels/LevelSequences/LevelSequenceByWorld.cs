@@ -273,11 +273,11 @@ namespace DalbeNix.LevelManager.Levels.LevelSequences
             }
 
             /// <summary>
-            /// Number of levels of the world after the one it was loaded at.
+            /// Number of levels of the world after the level loaded.
             /// </summary>
             public int DistanteToLastPlayableLevel()
             {
-                return firstPositionLevel + LevelCount - 1 - m_loadedPosition;
+                return LevelCount - 1 - m_levels.IndexOf(LevelManager.Instance.ActiveLevelData);
             }
 
             /// <summary>
