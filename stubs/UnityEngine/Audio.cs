@@ -13,12 +13,14 @@ namespace UnityEngine
         [SerializeField] private float m_Volume = 1f;
         [SerializeField] private float m_Pitch = 1f;
         [SerializeField] private float m_SpatialBlend;
+        [SerializeField] private bool m_Loop;
         private bool m_Paused;
 
         public AudioClip clip { get => m_Clip; set => m_Clip = value; }
         public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
         public float pitch { get => m_Pitch; set => m_Pitch = value; }
         public float spatialBlend { get => m_SpatialBlend; set => m_SpatialBlend = Mathf.Clamp01(value); }
+        public bool loop { get => m_Loop; set => m_Loop = value; }
 
         /// <summary>From Play until Pause or Stop; a blank clip never ends.</summary>
         public bool isPlaying { get; private set; }

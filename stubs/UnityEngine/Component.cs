@@ -7,7 +7,8 @@ namespace UnityEngine
 {
     public partial class Component : Object
     {
-        internal GameObject m_GameObject;
+        /// <summary>Engine state, no field of the component, so copying its fields leaves it alone.</summary>
+        internal GameObject m_GameObject { get; set; }
         /// <summary>Awake has run (components of inactive objects wait for their activation).</summary>
         internal bool m_Awoken;
         /// <summary>OnEnable has run and OnDisable not since.</summary>

@@ -9,13 +9,15 @@ public class AudioManagerTests : EngineTest
 {
     private AudioManager manager;
 
-    private static void Data(string id, AudioData.ShuffleModes mode, string clips) =>
+    private static void Data(string id, AudioData.ShuffleModes mode, string clips, Channels channel = Channels.SFX, bool loop = false) =>
         EngineHost.RegisterResource("AudioData/" + id, EngineHost.Asset<AudioData>(id, a =>
         {
             a.audioClips = clips.Select(c => AudioClip.Create(c.ToString(), 1, 1, 44100, false)).ToList();
             a.shuffleMode = mode;
             a.multi = true;
             a.volume = 0.8f;
+            a.channel = channel;
+            a.loop = loop;
         }));
 
     /// <summary>The AudioManager and one AudioObject for each value (whether it can be overridden).</summary>
@@ -61,6 +63,25 @@ public class AudioManagerTests : EngineTest
         manager.channelsData[0] = new AudioManager.ChannelData { name = "SFX" };
         manager.Play("PowerUp");
         Assert.Equal("LL", Playing(sources));
+    }
+
+    [Fact]
+    public void OverridesOnlyObjectsOfTheSoundsChannelWhereThatChannelMayAndLoopsLoopingTracks()
+    {
+        Data("Theme", Order, "T", Channels.Music, loop: true);
+        Data("Laser", Order, "L");
+        Data("PowerUp", Order, "P");
+        var sources = Scene(true, true);
+
+        manager.Play("Theme");
+        manager.Play("Laser");
+        manager.Play("PowerUp");
+        Assert.Equal("TP", Playing(sources));
+        Assert.Equal((true, false), (sources[0].loop, sources[1].loop));
+
+        manager.channelsData = new List<AudioManager.ChannelData> { new AudioManager.ChannelData { name = "SFX" }, new AudioManager.ChannelData { name = "Music", canOverride = true } };
+        manager.Play("Laser");
+        Assert.Equal("TP", Playing(sources));
     }
 
     [Fact]

@@ -61,9 +61,9 @@ public class CameraManagerTests : EngineTest
         EngineHost.Advance(0.5f);
         Assert.Equal(Vector3.zero, camera.localPosition);
 
-        manager.ShakePlay(Shake.SmoothTypes.Constant, Shake.NoiseTypes.Sin, Vector3.zero, Vector3.one * 5f, 1f);
+        manager.ShakePlay(Shake.SmoothTypes.EaseIn, Shake.NoiseTypes.Sin, Vector3.zero, Vector3.one * 5f, 1f);
         EngineHost.Advance(2f);
-        Assert.NotEqual(Quaternion.identity, camera.localRotation);
+        Assert.InRange(Quaternion.Angle(Quaternion.identity, camera.localRotation), 0.01f, 9f);
         manager.ShakeStopAll();
         EngineHost.Step(2);
         Assert.Equal(Quaternion.identity, camera.localRotation);
@@ -89,6 +89,7 @@ public class CameraManagerTests : EngineTest
         Assert.True(Live(b));
 
         ui.ButtonTransitionByIndex();
+        EngineHost.Step(2);
         ui.ButtonSkipTransition();
         Assert.True(Live(b));
         EngineHost.Advance(0.3f);

@@ -17,10 +17,11 @@ public class ChronosTests : EngineTest
     {
         AudioSource voice = null;
         Transform item = null;
+        ChronosDemo demo = null;
         EngineHost.Build(() =>
         {
             voice = Add<ChronosAudioSource>("Voice").AudioSource;
-            var demo = Add<ChronosDemo>("Demo");
+            demo = Add<ChronosDemo>("Demo");
             demo.timeScale = 0.5f;
             demo.offset = Vector3.one;
             demo.bouncyItem = item = new GameObject("Item").transform;
@@ -29,7 +30,11 @@ public class ChronosTests : EngineTest
         Assert.Equal(0.5f, Time.timeScale);
         Assert.Equal(0.01f, Time.fixedDeltaTime, 5);
         Assert.Equal(0.5f, voice.pitch, 3);
+        demo.enabled = false;
+        EngineHost.Step(2);
         Assert.NotEqual(Vector3.one, item.localScale);
+        EngineHost.Advance(0.7f);
+        Assert.Equal(1f, item.localScale.x, 4);
 
         Chronos.DOTimescale(2f, 1f, Ease.Linear);
         EngineHost.Advance(0.5f);

@@ -37,6 +37,22 @@ public class AppVersionAndDeviceTests : EngineTest
     }
 
     [Fact]
+    public void AHandlerHandedInAfterStartUpHearsOfThisLaunchsUpdate()
+    {
+        var updates = new List<string>();
+        foreach (var version in new[] { "1.0.0", "1.2.0" })
+        {
+            Restart();
+            EngineHost.Version = version;
+            EngineHost.Start();
+            AppVersion.Instance.WhenUpdated((from, to) => updates.Add($"{from}->{to}"));
+        }
+        EngineHost.Version = "1.0.0";
+
+        Assert.Equal(new[] { "->1.0.0", "1.0.0->1.2.0" }, updates);
+    }
+
+    [Fact]
     public void DeviceMeasuresTheScreenAndReportsRatioChanges()
     {
         int changes = 0;

@@ -21,6 +21,8 @@ public class ExtensionsTests : EngineTest
     {
         Assert.Equal("1 234 567", 1234567.SeparateThousands());
         Assert.Equal("123.456", 123456.SeparateThousands("."));
+        Assert.Equal("-123 456", (-123456).SeparateThousands());
+        Assert.Equal("123, 456", 123456.SeparateThousands(", "));
         Assert.Equal("999", 999.ToStringFormated());
         Assert.Equal("1K", 1234.6f.ToStringFormated());
         Assert.Equal("-1K", (-1500).ToStringFormated());
@@ -103,6 +105,7 @@ public class ExtensionsTests : EngineTest
 
         var copy = (BossStats)target.CopyComponent<Stats>(source);
         Assert.Equal((7, 3, (string)null), (copy.power, copy.armor, copy.Title));
+        Assert.Same(target, copy.gameObject);
         Assert.Null(Add<Stats>("Plain").CopyFieldsOf<Stats>(source));
         Assert.Same(copy, target.GetOrAddComponent<BossStats>());
         Assert.Single(target.GetComponents<BossStats>());

@@ -30,9 +30,8 @@ public class LevelSequenceTests : EngineTest
         Assert.Equal(new[] { d[3] }, loop.GetSceneLevelsData());
         Assert.Contains("[Error] The LevelSequence 'LevelSequenceByLoop' does not have any more levels.", Log);
 
-        var hub = Seq<LevelSequenceByLoopAndHub>(("m_hubData", d[3]), ("m_levelsData", new[] { d[0], d[1] }));
-        Assert.Equal(new[] { d[3], d[1] }, new[] { 0, 2 }.Select(hub.GetLevel));
-        Assert.Throws<Exception>(() => hub.GetLevel(3));
+        var hub = Seq<LevelSequenceByLoopAndHub>(("m_hubData", d[3]), ("m_levelsData", new[] { d[0], d[1], d[2] }), ("m_resetIndex", 1));
+        Assert.Equal(new[] { d[3], d[1], d[1], d[2], d[1] }, new[] { 0, 2, 4, 5, 6 }.Select(hub.GetLevel));
 
         Step S(params LevelData[] l) => With(new Step(), "m_levels", l.ToList());
         Loop L(int min, params Step[] steps) => With(With(new Loop(), "m_levelMin", min), "m_steps", steps.ToList());
@@ -45,8 +44,8 @@ public class LevelSequenceTests : EngineTest
     [Fact]
     public void ByWorldFindsWorldsFromTheirStartIndexesAndGivesTheDefaultPastTheTotal()
     {
-        var d = Enumerable.Range(0, 9).Select(i => EngineHost.Asset<SceneLevelData>("w" + i)).ToArray();
-        World W(int from, int count) => With(new World(), "m_levels", d.Skip(from).Take(count).Cast<LevelData>().ToList());
+        var d = Enumerable.Range(0, 9).Select(i => i == 2 ? (LevelData)EngineHost.Asset<PrefabLevelData>("w2") : EngineHost.Asset<SceneLevelData>("w" + i)).ToArray();
+        World W(int from, int count) => With(new World(), "m_levels", d.Skip(from).Take(count).ToList());
         var sequence = Seq<LevelSequenceByWorld>(("m_defaultlevel", d[8]), ("m_worlds", new List<World> { W(0, 5), W(5, 3) }));
         var worlds = sequence.worlds;
 
@@ -55,7 +54,7 @@ public class LevelSequenceTests : EngineTest
         Assert.Equal(new[] { 0, 1, 0 }, new[] { 4, 6, 8 }.Select(sequence.GetWorldIndex));
         Assert.Equal(new[] { d[4], d[5], d[7], d[8] }, new[] { 4, 5, 7, 8 }.Select(sequence.GetLevel));
         Assert.Equal(new[] { 1, 6 }, worlds.Select(w => w.firstPositionLevel));
-        Assert.Equal(d.Take(8), sequence.GetSceneLevelsData());
+        Assert.Equal(d.Take(8).OfType<SceneLevelData>(), sequence.GetSceneLevelsData());
         // Past the 8 levels, a reset of 10 steps back once per loop.
         Assert.Equal(new[] { 0, 1, 2 }, new[] { 7, 8, 25 }.Select(sequence.GetLoopIndex));
     }

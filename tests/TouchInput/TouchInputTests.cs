@@ -41,6 +41,23 @@ public class TouchInputTests : EngineTest
     }
 
     [Fact]
+    public void MobileInputsHoldAPressReportItsReleaseAndMeasureTheSwipe()
+    {
+        Add<TouchManager>("Touch");
+        float length = 0f;
+        MobileInputs.onSwipe = s => length = s.length;
+        EngineHost.PointerDown(new Vector2(100, 100));
+        EngineHost.Step(3);
+        bool held = MobileInputs.hold;
+        EngineHost.PointerUp(new Vector2(100, 200));
+        EngineHost.Step();
+        var released = (MobileInputs.up, MobileInputs.hold);
+        MobileInputs.onSwipe = null;
+
+        Assert.Equal((true, true, false, 100f), (held, released.up, released.hold, length));
+    }
+
+    [Fact]
     public void TouchesReachTheInputManagerUntilItIsToggledOff()
     {
         Add<LoggedInput>("Input");

@@ -93,8 +93,8 @@ namespace DalbeNix.AudioManager
             else
             {
                 // override the current audio
-                if (!channelsData.Exists(obj => obj.canOverride)) return;
-                var audioToOverride = _allAudioObjects.Find((x => x.canOverride == true));
+                if (!channelsData.Exists(obj => obj.name == channel.channel.ToString() && obj.canOverride)) return;
+                var audioToOverride = _allAudioObjects.Find((x => x.canOverride == true && x.channel == channel.channel));
                 if (audioToOverride == null) return;
                 audioObject = audioToOverride;
                 audioObject.Play(pAudioData, audioVolume, pPitch);

@@ -52,6 +52,7 @@ namespace DalbeNix.AudioManager
             
             _audioSource.pitch = pPitch == 999 ? pAudioData.pitch : pPitch;
             _audioSource.spatialBlend = pAudioData.spatialBlend;
+            _audioSource.loop = pAudioData.loop;
 
             this.channel = pAudioData.channel;
 

@@ -9,6 +9,8 @@ namespace DalbeNix.CameraManager
 
         private static ManagedCamera managedCamera = null;
 
+        private static ManagedCamera target = null;
+
         public static void SetManagedCamera(ManagedCamera _managedCamera)
         {
             managedCamera = _managedCamera;
@@ -29,6 +31,13 @@ namespace DalbeNix.CameraManager
                 transitions[i].Kill();
             }
 
+            // The target of an interrupted transition is switched off, so only the new one goes live.
+            if (target != null && target != managedCamera && target != _managedCamera)
+            {
+                target.Deactivate();
+            }
+
+            target = _managedCamera;
             transitions.Clear();
             transitions.Add(_transition);
 

@@ -123,7 +123,8 @@ namespace DalbeNix.CameraManager
 
         private Vector3 AdjustExtents(Vector3 _extents, SmoothTypes _smooth)
         {
-            switch (_smooth)
+            // A loop has no progress to ease by: it shakes at its full extents.
+            switch (loop ? SmoothTypes.Constant : _smooth)
             {
                 case SmoothTypes.Constant:
                     break;

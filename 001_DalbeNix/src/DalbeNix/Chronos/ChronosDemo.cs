@@ -30,7 +30,7 @@ namespace DalbeNix.Chronos
 				if (this.time >= 1f / (1f / Time.fixedDeltaTime))
 				{
 					this.time -= 1f / (1f / Time.fixedDeltaTime);
-					DOTween.Kill(this.bouncyItem, false);
+					DOTween.Kill(this.bouncyItem, true);
 					this.bouncyItem.DOShakeScale(0.3f, this.offset, 10, 90f, false).SetUpdate(UpdateType.Fixed);
 				}
 			}

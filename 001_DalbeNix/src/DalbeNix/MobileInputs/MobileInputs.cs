@@ -61,7 +61,7 @@ namespace DalbeNix.MobileInputs
 			}
 			public float Length()
 			{
-				return (end - start).sqrMagnitude;
+				return (end - start).magnitude;
 			}
 		}
 		public static void Tick()
@@ -80,8 +80,8 @@ namespace DalbeNix.MobileInputs
 			if (Input.GetMouseButton(0))
 				down = true;
 			else down = false;
-			if (down == false)
-				up = false;
+			hold = down && !Input.GetMouseButtonDown(0);
+			up = Input.GetMouseButtonUp(0);
 			if (pFingerPosition == new Vector2(0, 0))
 				pFingerPosition = cPosition;
 			position = cPosition;

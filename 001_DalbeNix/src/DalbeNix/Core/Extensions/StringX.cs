@@ -14,18 +14,13 @@ namespace DalbeNix.Core.Extensions
 
             for (int i = 1; i <= length; i++)
             {
-                // Builds right to left, putting a separator before each third digit: 1234567 gives
-                // "1 234 567".
+                // Builds right to left, putting a separator before each third digit that has a digit
+                // before it: 1234567 gives "1 234 567", -123456 gives "-123 456".
                 separeteValueNumber = separeteValueNumber.Insert(0, valueString[length - i].ToString());
                 
-                if(i % 3 == 0)
+                if(i % 3 == 0 && i < length && char.IsDigit(valueString[length - i - 1]))
                     separeteValueNumber = separeteValueNumber.Insert(0, separator);
             }
-
-            // Drops the separator added when the digit count is a multiple of three, e.g. " 123
-            // 456"; only one character is checked and removed.
-            if (separeteValueNumber[0] == separator[0])
-                separeteValueNumber = separeteValueNumber.Remove(0, 1);
 
             return separeteValueNumber;
         }

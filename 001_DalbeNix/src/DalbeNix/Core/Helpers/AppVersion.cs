@@ -38,8 +38,11 @@ namespace DalbeNix.Core.Helpers
         public void WhenUpdated(Action<string, string> _whenUpdated)
         {
             // Replaces any earlier handler rather than adding to it. Passing null makes the call
-            // in Awake throw when an update is detected.
+            // throw when an update is detected.
             whenUpdated = _whenUpdated;
+            // A handler handed in after Awake found the update still hears of this launch's one.
+            if (hasBeenUpdated && Instance == this)
+                whenUpdated(previousVersion, currentVersion);
         }
 
         /// <inheritdoc/>
@@ -52,8 +55,6 @@ namespace DalbeNix.Core.Helpers
             if (hasBeenUpdated)
             {
                 Debug.Log($"[AppVersion] Version has been updated from {previousVersion} to {currentVersion}");
-                // The handler fires only here, before base.Awake. A handler set after this Awake
-                // misses the current launch.
                 whenUpdated(previousVersion, currentVersion);
             }
 

@@ -56,11 +56,6 @@ namespace DalbeNix.LevelManager.Levels.LevelSequences
                 throw new System.Exception($"The LevelSequence '{name}' must have at least 1 level.");
             }
 
-            if (_index >= NbLevels)
-            {
-                throw new System.Exception($"The LevelSequence '{name}' does not have any more levels.");
-            }
-
             if (_index == 0)
             {
                 return m_hubData;

@@ -121,8 +121,8 @@ namespace DalbeNix.LevelManager.Levels.LevelSequences
             {
                 for (int i = 0; i < world.LevelCount; i++)
                 {
-                    // Every level must be a SceneLevelData, or this cast throws.
-                    list.Add((Scenes.SceneLevelData)world.GetLevel(i));
+                    if (world.GetLevel(i) is Scenes.SceneLevelData sceneLevelData)
+                        list.Add(sceneLevelData);
                 }
             }
 
