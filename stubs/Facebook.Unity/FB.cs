@@ -44,7 +44,7 @@ namespace Facebook.Unity
         /// <summary>Answers "me" (with ?fields=a,b), GET me/picture and POST me/photos (an "image" in the form).</summary>
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, WWWForm formData = null)
         {
-            string[] parts = query.Trim('/').Split('?');
+            string[] parts = (query ?? "").Trim('/').Split('?');
             string fields = parts.Length > 1 ? parts[1].Split('&').FirstOrDefault(p => p.StartsWith("fields=")) : null;
             var result = new Result();
             if (parts[0] == "me" && method == HttpMethod.GET)

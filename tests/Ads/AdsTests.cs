@@ -82,6 +82,34 @@ public class AdsTests : EngineTest
     }
 
     [Fact]
+    public void APendingBannerRetryStaysHiddenAfterHideBanner()
+    {
+        var ads = Make<Advertisement>("Ads", ("showBannerRetryEvery", 1f), ("showBannerRetryMax", 2f));
+        ads.ShowBanner();
+        ads.HideBanner();
+        MoPub.SetAvailable(Banner, true);
+        EngineHost.Advance(2f);
+        Assert.False(ads.IsBannerDisplayed || MoPub.BannerVisible);
+    }
+
+    [Fact]
+    public void FocusLossHidesTheBannerAndAReplacedAdvertisementStopsListening()
+    {
+        var old = Make<Advertisement>("Ads");
+        int heard = 0;
+        old.OnRewardedVideoAvailable += () => heard++;
+        var ads = Make<Advertisement>("Ads");
+        EngineHost.Step();
+        MoPub.SetAvailable(Banner, true);
+        MoPub.SetAvailable(RewardedVideo, true);
+        ads.ShowBanner();
+        EngineHost.Focus(false);
+        Assert.False(MoPub.BannerVisible);
+        EngineHost.Focus(true);
+        Assert.Equal((true, 0), (MoPub.BannerVisible, heard));
+    }
+
+    [Fact]
     public void AutoAdsShowOneInterstitialOnceThePlayerIsIdle()
     {
         var ads = Make<Advertisement>("Ads", ("_showAdsEvery", 1), ("_autoAdsEnable", true), ("_autoAdsEvery", 5));
@@ -118,6 +146,36 @@ public class AdsTests : EngineTest
         EngineHost.Advance(1f);
         Assert.Equal((sprites[1], false), (image.sprite, button.enabled));
         Assert.InRange(fill.fillAmount, 0.1f, 0.9f);
+    }
+
+    [Fact]
+    public void ARewardedButtonEnabledWithAVideoStartsTurningWhenTheVideoGoes()
+    {
+        var image = Add<Image>("Icon");
+        Make<Advertisement>("Ads");
+        MoPub.SetAvailable(RewardedVideo, true);
+        Make<RewardedButtonSwitchSprite>("Reward", ("button", Add<Button>("Button")), ("image", image),
+            ("rotateVideoNotAvailable", true), ("rotateSpeed", 1f), ("rotateStep", 4));
+        MoPub.SetAvailable(RewardedVideo, false);
+        EngineHost.Advance(0.5f);
+        Assert.NotEqual(0f, image.rectTransform.eulerAngles.z);
+    }
+
+    [Fact]
+    public void ARewardedButtonPressShowsTheVideoOfItsPlacementBetweenItsEvents()
+    {
+        var events = new List<string>();
+        var before = new UnityEngine.Events.UnityEvent();
+        before.AddListener(() => events.Add("before"));
+        var after = new RewardedButton.ClickAfterRewardedEvent();
+        after.AddListener(rewarded => events.Add($"after {rewarded}"));
+        var reward = Make<RewardedButtonSwitchSprite>("Reward", ("button", Add<Button>("Button")), ("rewardedPlacement", "Revive"),
+            ("OnClickBeforeRewarded", before), ("OnClickAfterRewarded", after));
+        MoPub.SetAvailable(RewardedVideo, true);
+        reward.OnClick();
+        EngineHost.Step();
+        Assert.Equal(new[] { "before", "after True" }, events);
+        Assert.Equal(new[] { "ADS_AD_REWARDED_VIDEO(AD_PLACEMENT:Revive):0" }, Log);
     }
 
     [Fact]

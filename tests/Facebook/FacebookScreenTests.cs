@@ -31,6 +31,15 @@ public class FacebookScreenTests : EngineTest
     }
 
     [Fact]
+    public void CallGraphApiWithNothingTypedShowsTheError()
+    {
+        var menu = Open("GraphRequest");
+        menu.Press("Call Graph API");
+        EngineHost.Step();
+        Assert.Contains("Status: Error", menu.Lines);
+    }
+
+    [Fact]
     public void PayOfAProductAnswersCancelled()
     {
         var menu = Open("Pay");

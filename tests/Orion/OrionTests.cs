@@ -20,6 +20,12 @@ public class OrionTests : EngineTest
         [Command] public void Fire() => Debug.LogWarning($"{on} {label} {count} {type} {level} {at}");
     }
 
+    public class Ship : MonoBehaviour
+    {
+        public enum Warp { Slow = 1, Fast = 5, Ludicrous = 10 }
+        [Command] public Warp warp = Warp.Fast;
+    }
+
     /// <summary>Gives each reference of the component a child holding it, as a prefab's are.</summary>
     private static T Fill<T>(T c) where T : Component
     {
@@ -131,5 +137,28 @@ public class OrionTests : EngineTest
         gui.UnFocus();
         Assert.Null(gui.transform.parent);
         Assert.False(gui.Focusing());
+    }
+
+    [Fact]
+    public void AnEnumDropdownShowsTheOptionOfTheFieldsValue()
+    {
+        var drop = Console(typeof(Ship)).agentsPanel.GetComponentInChildren<DropAgent>();
+        Assert.Equal("Fast", drop.dropdown.options[drop.dropdown.value].text);
+    }
+
+    [Fact]
+    public void ResetLevelTypedWith1FromTheConsoleResetsAndReloadsTheScene()
+    {
+        GameScene.Register();
+        EngineHost.Start();
+        EngineHost.Advance(0.5f);
+        var method = Console().agentsPanel.GetComponentsInChildren<MethodAgent>().Single(m => m.field == "ResetLevel");
+        method.GetComponentInChildren<InputFieldAgent>().input.text = "1";
+        EngineHost.Click(method.executeButton.gameObject);
+        EngineHost.Advance(0.5f);
+        EngineHost.Click("Start");
+        EngineHost.Advance(0.5f);
+        Assert.Equal("Master Sho", GameObject.Find("OpponentName").GetComponent<TMP_Text>().text);
+        Game.Level.ResetLevel(0);
     }
 }

@@ -133,9 +133,11 @@ namespace DalbeNix.MayoManager
 		/// </summary>
 		protected override void OnDestroy()
 		{
-			if (Instance == null)
+			if (Instance != this)
 			{
 				TouchManager.Instance.OnFirstTouchDown -= OnTouchDown;
+				MoPubManager.Instance.OnAvailabilityChanged -= OnAdAvailabilityChanged;
+				MoPubManager.Instance.OnDisplayChanged -= OnAdDisplayChanged;
 			}
 			base.OnDestroy();
 		}
@@ -158,7 +160,7 @@ namespace DalbeNix.MayoManager
 		/// <param name="focus">If set to <c>true</c> focus.</param>
 		private void OnApplicationFocus(bool focus)
 		{
-			if (Instance == null)
+			if (Instance == this)
 			{
 				if (!focus)
 				{
@@ -317,6 +319,7 @@ namespace DalbeNix.MayoManager
 		/// </summary>
 		public void HideBanner()
 		{
+			StopAllCoroutines();
 			if (isBannerDisplayed)
 			{
 				isBannerDisplayed = false;

@@ -27,7 +27,7 @@ namespace DalbeNix.Orion
                 value = ((bool) Value()) ? 1 : 0;
             
             if (this.values != null)
-                value = (int) Convert.ChangeType(Value(), typeof(int));
+                value = Array.IndexOf(this.values, Value());
 
             dropdown.ClearOptions();
             if (this.values != null)

@@ -34,13 +34,14 @@ namespace DalbeNix.Orion
         
         public override void Tick()
         {
-            if (selected) return;
+            if (selected || link != null) return;
 
             input.text = $"{Value()}";
         }
 
         public void InputEdit()
         {
+            if (link != null) return;
             var field = Field();
             Edit(Convert.ChangeType(input.text, field.FieldType));
         }

@@ -27,6 +27,14 @@ namespace DalbeNix.Orion
                 : method.Name;
             if (attribute == null && parameters.Length == 0) executeButton.GetComponentInChildren<TMP_Text>().text = description;
             
+            var inputs = new List<InputFieldAgent>();
+            foreach (var parameter in parameters)
+            {
+                var input = Instantiate(GetComponentInParent<OrionGUI>().fieldAgent, transform).GetComponent<InputFieldAgent>();
+                input.link = parameter;
+                inputs.Add(input);
+            }
+            executeButton.onClick.AddListener(() => parametorObjects = inputs.ConvertAll<Object>(i => Convert.ChangeType(i.input.text, ((ParameterInfo)i.link).ParameterType)));
             executeButton.onClick.AddListener(() => method.Invoke(mono, parametorObjects?.ToArray()));
         }
 

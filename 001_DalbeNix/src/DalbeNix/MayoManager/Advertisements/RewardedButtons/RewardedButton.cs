@@ -43,7 +43,8 @@ namespace DalbeNix.MayoManager.Advertisements.RewardedButtons
 
         public virtual void OnClick()
         {
-            this.DebugOnRewardedVideoNotAvailable();
+            OnClickBeforeRewarded.Invoke();
+            advertisement.ShowRewardedVideo(rewardedPlacement, OnClickAfterRewarded.Invoke);
         }
 
         private void DebugOnRewardedVideoAvailable()

@@ -123,9 +123,9 @@ namespace DalbeNix.MayoManager.Advertisements.RewardedButtons
 
         protected override void OnRewardedVideoNotAvailable()
         {
-            if (rotateVideoNotAvailable && rotateTweener != null)
+            if (rotateVideoNotAvailable)
             {
-                if (rotateTweener.IsPlaying()) {
+                if (rotateTweener != null && rotateTweener.IsPlaying()) {
                     rotateTweener.Play();
                 }
                 else {
