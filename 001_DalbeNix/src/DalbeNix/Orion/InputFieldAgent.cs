@@ -41,7 +41,6 @@ namespace DalbeNix.Orion
 
         public void InputEdit()
         {
-            if (link != null) return;
             var field = Field();
             Edit(Convert.ChangeType(input.text, field.FieldType));
         }
