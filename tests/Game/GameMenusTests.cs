@@ -1,10 +1,8 @@
 using System.Linq;
-using DalbeNix.Core.Save;
 using DalbeNix.MayoManager.IntegrationCheckers;
 using DalbeNix.Menus;
 using Game;
 using Menus;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
