@@ -42,6 +42,7 @@ namespace DG.Tweening
         internal bool m_Unscaled, m_Paused, m_Active = true;
 
         public bool IsPlaying() => m_Active && !m_Paused;
+        public bool IsActive() => m_Active;
         public void Pause() => m_Paused = true;
         public void Play() => m_Paused = false;
 

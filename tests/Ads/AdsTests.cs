@@ -32,12 +32,13 @@ public class AdsTests : EngineTest
         Assert.False(AdvertisementManager.GetState("Interstitial"));
         MoPub.SetAvailable(Interstitial, true);
         Assert.True(AdvertisementManager.GetState("Interstitial"));
-        foreach (var force in new[] { false, false, true })
-        {
-            ads.ShowInterstitial(force, force ? "Win" : "Home", () => closed++);
-            EngineHost.Step();
-        }
-        Assert.Equal(2, closed);
+        ads.ShowInterstitial(false, "Home", () => closed++);
+        EngineHost.Step();
+        ads.OnInterstitialHide += () => closed += 10;
+        ads.ShowInterstitial(false, "Home", () => closed++);
+        ads.ShowInterstitial(true, "Win", () => closed++);
+        EngineHost.Step();
+        Assert.Equal(14, closed);
         Assert.Equal(2, Log.Count);
         Assert.StartsWith("ADS_AD_INTERSTITIAL(AD_PLACEMENT:Home):", Log[0]);
         Assert.Equal("ADS_AD_INTERSTITIAL(AD_PLACEMENT:Win):0", Log[1]);

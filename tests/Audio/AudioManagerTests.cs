@@ -63,6 +63,13 @@ public class AudioManagerTests : EngineTest
         manager.channelsData[0] = new AudioManager.ChannelData { name = "SFX" };
         manager.Play("PowerUp");
         Assert.Equal("LL", Playing(sources));
+
+        // A sound that has ended frees its object; a paused one keeps it.
+        sources[0].GetComponent<AudioObject>().Pause();
+        EngineHost.Step();
+        manager.Play("PowerUp");
+        manager.Resume("Laser");
+        Assert.Equal("LP", Playing(sources));
     }
 
     [Fact]
@@ -107,23 +114,30 @@ public class AudioManagerTests : EngineTest
     }
 
     [Fact]
-    public void MuteAndUnmuteRestoreTheVolumeAndGlobalVolumeSetsIt()
+    public void MuteAndUnmuteRestoreTheVolumeAndGlobalVolumeScalesEachSound()
     {
         Data("Laser", Order, "L");
         var source = Scene(false)[0];
+        var audioObject = source.GetComponent<AudioObject>();
         manager.Play(SFX.Laser);
 
         manager.Mute(Channels.Music, true);
         Assert.Equal(0.8f, source.volume);
         manager.Mute(Channels.SFX, true);
         Assert.Equal(0f, source.volume);
+        manager.MuteAllChannels(true);
         manager.Mute(Channels.SFX, false);
         Assert.Equal(0.8f, source.volume);
         manager.MuteAllChannels(true);
         Assert.Equal(0f, source.volume);
         manager.MuteAllChannels(false);
         Assert.Equal(0.8f, source.volume);
-        manager.ChangeVolume(0.3f);
-        Assert.Equal(0.3f, source.volume);
+        manager.ChangeVolume(0.5f);
+        Assert.Equal(0.4f, source.volume);
+        manager.StopAll();
+        manager.Play(SFX.Laser);
+        Assert.Equal(0.4f, source.volume);
+        audioObject.Play(audioObject.currentAudioData);
+        Assert.Equal(0.4f, source.volume);
     }
 }

@@ -48,6 +48,10 @@ public class CameraManagerTests : EngineTest
         Assert.True(Live(a) && done == 1);
         EngineHost.Advance(0.2f);
         Assert.Equal(2, done);
+
+        Transition.Create(0.5f).Play(a, null, () => done++);
+        EngineHost.Advance(0.6f);
+        Assert.Equal((3, false), (done, a.CinemachineVirtualCameraBase.enabled));
     }
 
     [Fact]

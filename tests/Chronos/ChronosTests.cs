@@ -57,7 +57,7 @@ public class ChronosTests : EngineTest
             ball.transform.position = new Vector3(0f, 2f, 0f);
             ball.AddComponent<Rigidbody>();
             sound = ball.AddComponent<PlaySoundOnCollision>().AudioSource;
-            sound.clip = AudioClip.Create("Thud", 1, 1, 44100, false);
+            sound.clip = AudioClip.Create("Thud", 44100, 1, 44100, false);
             probe = ball.AddComponent<Probe>();
         });
         EngineHost.Advance(0.3f);

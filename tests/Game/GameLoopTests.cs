@@ -113,7 +113,7 @@ public class GameLoopTests : GameTest
         GameManager.Instance.ResetLevel(2);
         EngineHost.Advance(0.5f);
         Enter();
-        Assert.Equal("Lin", TextOf("OpponentName"));
+        Assert.Equal("Master Sho", TextOf("OpponentName"));
         Game.Level.ResetLevel(0);
     }
 }

@@ -85,6 +85,26 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
+    public void ANewTransitionOfAMenuStopsTheOneItReplaces()
+    {
+        Scene();
+        var menu = manager.GetMenu("A");
+        System.Collections.IEnumerator Frames(string name)
+        {
+            while (true)
+            {
+                Debug.Log(name);
+                yield return null;
+            }
+        }
+        manager.PlayTransition(menu, Frames("first"));
+        manager.PlayTransition(menu, Frames("second"));
+        Log.Clear();
+        EngineHost.Step(2);
+        Assert.Equal(new[] { "second", "second" }, Log);
+    }
+
+    [Fact]
     public void InvisibleModeHidesAllButTheNewestAndShowsThemBackWhenLeft()
     {
         Scene();

@@ -17,7 +17,8 @@ public class OrionTests : EngineTest
         [Command] public LogType type = LogType.Log;
         [Command] public float level = 0.5f;
         [Command] public Vector3 at = new Vector3(1f, 2f, 3f);
-        [Command] public void Fire() => Debug.LogWarning($"{on} {label} {count} {type} {level} {at}");
+        [Command(description = "Fire!")] public void Fire() => Debug.LogWarning($"{on} {label} {count} {type} {level} {at}");
+        [Command] private int hidden = 4;
     }
 
     public class Ship : MonoBehaviour
@@ -62,7 +63,7 @@ public class OrionTests : EngineTest
             gui.counterAgent = Prefab<CounterAgent>();
             gui.dropAgent = Prefab<DropAgent>();
             gui.sliderAgent = Prefab<SliderAgent>();
-            gui.methodAgent = Prefab<MethodAgent>();
+            gui.methodAgent = Prefab<MethodAgent>(m => new GameObject("label", typeof(TMP_Text)).transform.SetParent(m.executeButton.transform));
             gui.vectorAgent = Prefab<VectorAgent>(v => v.inputs = new[] { "x", "y", "z" }.Select(n =>
             {
                 var axis = new GameObject(n, typeof(InputField));
@@ -89,8 +90,10 @@ public class OrionTests : EngineTest
         var drop = Row<DropAgent>(3);
         var slider = Row<SliderAgent>(4);
         var axis = Row<VectorAgent>(5).inputs[1].GetComponent<InputField>();
-        Assert.Equal(7, gui.agentsPanel.childCount);
-        Assert.Equal("Fire", Row<Agent>(6).noon.text);
+        Assert.Equal(8, gui.agentsPanel.childCount);
+        Assert.Equal("Fire", Row<Agent>(7).noon.text);
+        Assert.Equal("Fire!", Row<MethodAgent>(7).executeButton.GetComponentInChildren<TMP_Text>().text);
+        Assert.Equal("4.00", Row<CounterAgent>(6).currentText.text);
         Assert.Equal("a 3.00 Log 0.5 2", $"{input.input.text} {counter.currentText.text} {drop.dropdown.options[drop.dropdown.value].text} {slider.currentText.text} {axis.text}");
 
         Row<ToggleAgent>(0).niceToggle.Press();
@@ -105,7 +108,7 @@ public class OrionTests : EngineTest
         slider.OnPointerUp(null);
         axis.text = "7";
         axis.onEndEdit.Invoke("7");
-        EngineHost.Click(Row<MethodAgent>(6).executeButton.gameObject);
+        EngineHost.Click(Row<MethodAgent>(7).executeButton.gameObject);
         gui.OpenLogs();
 
         Assert.Equal("<color=#FFFF00><b>[Warning]</b> True hi 5 Warning 0.25 (1.00, 7.00, 3.00)</color>",
@@ -122,7 +125,7 @@ public class OrionTests : EngineTest
         Assert.Equal("<color=#FF0000><b>[Error]</b> boom</color> <color=#FFFFFF><b>[Log]</b> note</color>", Logs());
         gui.ClearLogs();
         EngineHost.Step();
-        Assert.Equal("", Logs());
+        Assert.Equal(0, gui.logsHolder.childCount);
 
         gui.Resize(0.5f);
         Assert.Equal(200f, gui.self.sizeDelta.x);
@@ -132,10 +135,14 @@ public class OrionTests : EngineTest
         Assert.True(gui.self.gameObject.activeSelf);
 
         var panel = Add<RectTransform>("panel");
+        var panels = Add<RectTransform>("panels");
+        panel.SetParent(panels);
+        Add<RectTransform>("other").SetParent(panels);
         gui.Focus(panel);
         Assert.Same(panel, gui.transform.parent);
         gui.UnFocus();
         Assert.Null(gui.transform.parent);
+        Assert.Equal(0, panel.GetSiblingIndex());
         Assert.False(gui.Focusing());
     }
 
@@ -158,7 +165,7 @@ public class OrionTests : EngineTest
         EngineHost.Advance(0.5f);
         EngineHost.Click("Start");
         EngineHost.Advance(0.5f);
-        Assert.Equal("Master Sho", GameObject.Find("OpponentName").GetComponent<TMP_Text>().text);
+        Assert.Equal("Kenji", GameObject.Find("OpponentName").GetComponent<TMP_Text>().text);
         Game.Level.ResetLevel(0);
     }
 }

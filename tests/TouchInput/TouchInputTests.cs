@@ -36,8 +36,16 @@ public class TouchInputTests : EngineTest
         }
         MobileInputs.onSwipe = null;
         MobileInputs.onTap = null;
+        MobileInputs.onNextTap = p => seen.Add("next tap");
+        MobileInputs.onUp = p => seen.Add("up");
+        EngineHost.Step();
+        EngineHost.PointerDown(new Vector2(100, 100));
+        EngineHost.Step();
+        EngineHost.PointerUp(new Vector2(100, 100));
+        EngineHost.Step();
+        MobileInputs.onUp = null;
 
-        Assert.Equal(new[] { "UP 0", "RIGHT 90", "DOWN 180", "LEFT 270", "tap" }, seen);
+        Assert.Equal(new[] { "UP 0", "RIGHT 90", "DOWN 180", "LEFT 270", "tap", "next tap", "up" }, seen);
     }
 
     [Fact]
@@ -49,12 +57,17 @@ public class TouchInputTests : EngineTest
         EngineHost.PointerDown(new Vector2(100, 100));
         EngineHost.Step(3);
         bool held = MobileInputs.hold;
+        EngineHost.PointerDown(new Vector2(100, 130));
+        EngineHost.Step();
+        EngineHost.PointerDown(new Vector2(100, 150));
+        EngineHost.Step();
+        var moved = MobileInputs.movement;
         EngineHost.PointerUp(new Vector2(100, 200));
         EngineHost.Step();
         var released = (MobileInputs.up, MobileInputs.hold);
         MobileInputs.onSwipe = null;
 
-        Assert.Equal((true, true, false, 100f), (held, released.up, released.hold, length));
+        Assert.Equal((true, true, false, 100f, new Vector2(0, 20)), (held, released.up, released.hold, length, moved));
     }
 
     [Fact]

@@ -31,7 +31,7 @@ namespace Game
             {
                 // With no reset index, the character's CurrentIndex picks the config.
                 if (m_resetIndex > 0)
-                    return  configs[m_resetIndex + 1];
+                    return  configs[m_resetIndex];
                 else
                     return configs[Player.Instance.Character.CurrentIndex];
             }

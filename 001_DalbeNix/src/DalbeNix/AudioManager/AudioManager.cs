@@ -273,9 +273,9 @@ namespace DalbeNix.AudioManager
 
         private bool TryGetAvailableAudioObject(out AudioObject pAudioObject)
         {
-            if (_allAudioObjects.Find(obj => obj.currentAudioData == null))
+            if (_allAudioObjects.Find(obj => obj.IsAvailable))
             {
-                pAudioObject = _allAudioObjects.Find(obj => obj.currentAudioData == null);
+                pAudioObject = _allAudioObjects.Find(obj => obj.IsAvailable);
                     return true;
             }
             pAudioObject = null;

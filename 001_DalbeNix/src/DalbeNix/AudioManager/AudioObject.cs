@@ -12,6 +12,13 @@ namespace DalbeNix.AudioManager
 
         private AudioSource _audioSource;
         private float _baseVolume;
+        private float _volume;
+        private bool _paused;
+
+        /// <summary>
+        /// Free for a new sound: nothing was played, or its sound was stopped or has ended without being paused.
+        /// </summary>
+        public bool IsAvailable => currentAudioData == null || !_audioSource.isPlaying && !_paused;
 
         #region Unity Live Cycle
 
@@ -47,6 +54,7 @@ namespace DalbeNix.AudioManager
             
             
             currentAudioData = pAudioData;
+            _paused = false;
 
             _audioSource.clip = pAudioData.GetAudioClip();
             
@@ -57,19 +65,19 @@ namespace DalbeNix.AudioManager
             this.channel = pAudioData.channel;
 
             // 这里就是最终实际波形的调整（播放或者暂停）
-            var volume = pVolume;
+            var volume = pVolume == 999 ? pAudioData.volume : pVolume;
             if (volume > 0.01f)
                 _audioSource.Play();
             
-            _audioSource.volume = Mathf.Lerp(0, volume, 1);
+            _volume = volume;
+            _audioSource.volume = Mathf.Lerp(0, volume, AudioManager.Instance.globalVolume);
         }
 
         public void Play(float pVolume = 999, float pPitch = 999)
         {
+            _paused = false;
             if (_audioSource.clip == null && currentAudioData != null)
             {
-                _audioSource.clip = currentAudioData.GetAudioClip();
-                
                 Play(currentAudioData, pVolume, pPitch);
             }
             else if(_audioSource.clip != null)
@@ -82,7 +90,10 @@ namespace DalbeNix.AudioManager
         public void Pause()
         {
             if(_audioSource.isPlaying)
+            {
                 _audioSource.Pause();
+                _paused = true;
+            }
         }
         #endregion
 
@@ -91,6 +102,7 @@ namespace DalbeNix.AudioManager
         public void Resume()
         {
             _audioSource.UnPause();
+            _paused = false;
         }
         #endregion
 
@@ -101,6 +113,7 @@ namespace DalbeNix.AudioManager
             _audioSource.Stop();
 
             currentAudioData = null;
+            _paused = false;
         }
         #endregion
 
@@ -108,12 +121,12 @@ namespace DalbeNix.AudioManager
 
         public void ChangeVolume(float pVolume)
         {
-            _audioSource.volume = pVolume;
+            _audioSource.volume = Mathf.Lerp(0, _volume, pVolume);
         }
 
         public void Mute(bool pMute)
         {
-            if (pMute)
+            if (pMute && _audioSource.volume > 0f)
                 _baseVolume = _audioSource.volume;
             _audioSource.volume = pMute ? 0f : _baseVolume;
         }

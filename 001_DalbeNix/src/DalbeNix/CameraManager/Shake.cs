@@ -157,7 +157,7 @@ namespace DalbeNix.CameraManager
 
         private Vector3 ApplyNoise(Vector3 _target, Vector3 _amplitude)
         {
-            float x = Time.time * (1f / speed);
+            float x = Time.time * speed;
             Vector3 vector;
 
             switch (noise)

@@ -75,9 +75,9 @@ namespace DalbeNix.CameraManager
         {
             isKilled = true;
 
-            if (callbackEndCinemachineBlend != null && managedCameraIn != null)
+            if (callbackEndCinemachineBlend != null)
             {
-                managedCameraIn.StopCoroutine(callbackEndCinemachineBlend);
+                CameraManager.Instance.StopCoroutine(callbackEndCinemachineBlend);
             }
 
             if (_callback)
@@ -136,7 +136,7 @@ namespace DalbeNix.CameraManager
 
                 isKilled = false;
                 progression = 0f;
-                callbackEndCinemachineBlend = _managedCameraIn.StartCoroutine(CallbackEndCinemachineBlend(duration, callback));
+                callbackEndCinemachineBlend = CameraManager.Instance.StartCoroutine(CallbackEndCinemachineBlend(duration, callback));
             }
         }
 

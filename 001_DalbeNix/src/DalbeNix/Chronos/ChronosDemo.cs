@@ -24,7 +24,7 @@ namespace DalbeNix.Chronos
 			{
 				Chronos.TimeScale = (this.previousTimeScale = this.timeScale);
 			}
-			if (this.bouncyItem)
+			if (this.bouncyItem && Chronos.TimeScale > 0f)
 			{
 				this.time += Time.deltaTime * (1f / Chronos.TimeScale);
 				if (this.time >= 1f / (1f / Time.fixedDeltaTime))

@@ -393,6 +393,7 @@ namespace DalbeNix.MayoManager
 			if (showAdsEvery <= 0)
 			{
 				AdsManagerDebug("interstitial disabled");
+				_callback?.Invoke();
 			}
 			else
 			{
@@ -423,7 +424,7 @@ namespace DalbeNix.MayoManager
 						{
 							AdsManagerDebug("interstitial is not available");
 
-							OnInterstitialHide = null;
+							_callback?.Invoke();
 						}
 
 						lastAdsAt = currentAdTimestamp;
@@ -432,7 +433,7 @@ namespace DalbeNix.MayoManager
 					{
 						AdsManagerDebug("try show interstitial too early");
 
-						OnInterstitialHide = null;
+						_callback?.Invoke();
 					}
 				}
 				else
@@ -459,6 +460,7 @@ namespace DalbeNix.MayoManager
 					else
 					{
 						AdsManagerDebug("interstitial is not available");
+						_callback?.Invoke();
 					}
 				}
 			}

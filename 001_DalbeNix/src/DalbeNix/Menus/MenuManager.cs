@@ -270,7 +270,8 @@ namespace DalbeNix.Menus
 
 		private System.Collections.IEnumerator Run(System.Collections.IEnumerator routine, Action callback = null)
 		{
-			yield return StartCoroutine(routine);
+			while(routine.MoveNext())
+				yield return routine.Current;
 			callback.Call();
 		}
 		#endregion

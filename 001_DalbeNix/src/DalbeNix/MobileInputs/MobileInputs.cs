@@ -68,8 +68,13 @@ namespace DalbeNix.MobileInputs
 		{
 			if (onSwipe == null)
 			{
+				if (!Input.GetMouseButtonUp(0))
+					return;
+				position = Input.mousePosition;
+				onTap?.Invoke(position);
 				onNextTap?.Invoke(position);
 				onNextTap = null;
+				onUp?.Invoke(position);
 				onNextUp?.Invoke(position);
 				onNextUp = null;
 				return;
@@ -87,6 +92,7 @@ namespace DalbeNix.MobileInputs
 			position = cPosition;
 			movement = GetMovement(cPosition);
 			direction = GetCurrentMovement();
+			pFingerPosition = cPosition;
 			if (log == true)
 			{
 				if (Input.GetMouseButtonDown(0))
@@ -122,7 +128,14 @@ namespace DalbeNix.MobileInputs
 					if (length >= swipeMinLength)
 						Up(mousePosition);
 					else
+					{
 						onTap?.Invoke(mousePosition);
+						onNextTap?.Invoke(mousePosition);
+						onNextTap = null;
+					}
+					onUp?.Invoke(mousePosition);
+					onNextUp?.Invoke(mousePosition);
+					onNextUp = null;
 				}
 			}
 		}

@@ -87,7 +87,7 @@ namespace DalbeNix.Orion
 
         public virtual void Edit(object v) { Write(v); onEdit?.Invoke(); }
         
-        public FieldInfo Field() => this.target.GetType().GetField(this.field);
+        public FieldInfo Field() => this.target.GetType().GetField(this.field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
         
         public bool Valid()
         {

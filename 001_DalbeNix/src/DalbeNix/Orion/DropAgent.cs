@@ -47,7 +47,7 @@ namespace DalbeNix.Orion
         {
             if (this.values != null)
                 Edit(this.values.GetValue(dropdown.value));
-            else Edit(value);
+            else Edit(dropdown.value == 1);
         }
     }
 }

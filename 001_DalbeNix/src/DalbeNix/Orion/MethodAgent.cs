@@ -25,7 +25,7 @@ namespace DalbeNix.Orion
             description = attribute != null && !string.IsNullOrEmpty(attribute.description)
                 ? attribute.description
                 : method.Name;
-            if (attribute == null && parameters.Length == 0) executeButton.GetComponentInChildren<TMP_Text>().text = description;
+            if (attribute != null && parameters.Length == 0) executeButton.GetComponentInChildren<TMP_Text>().text = description;
             
             var inputs = new List<InputFieldAgent>();
             foreach (var parameter in parameters)

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using static Telbetor.Mayo.Dto.Value;
 
@@ -19,7 +20,7 @@ namespace DalbeNix.Orion
             var type = Field()?.FieldType;
             noon.text = field;
 
-            if (type == null) Make<MethodAgent>(gui.methodAgent).Load(target.GetType().GetMethod(field), target, command);
+            if (type == null) Make<MethodAgent>(gui.methodAgent).Load(target.GetType().GetMethod(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), target, command);
             else if (type == typeof(bool)) Make<ToggleAgent>(gui.toggleAgent).Load();
             else if (type.IsEnum) Make<DropAgent>(gui.dropAgent).Load();
             else if (type == typeof(int)) Make<CounterAgent>(gui.counterAgent).Load(command.stepInt);

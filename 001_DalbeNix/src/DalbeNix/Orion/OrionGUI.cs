@@ -105,7 +105,7 @@ namespace DalbeNix.Orion
 		public void ClearLogs()
 		{
 			for (int i = 0; i < logs.Count; ++i)
-				Destroy(logs[i].gameObject);
+				Destroy(logs[i].transform.parent.gameObject);
 			logs.Clear();
 			StartCoroutine(Rebuild());
 		}
@@ -194,10 +194,10 @@ namespace DalbeNix.Orion
 		public void Focus(RectTransform rt)
 		{
 			parent = transform.parent;
+			index = rt.GetSiblingIndex();
 			rt.SetAsLastSibling();
 			transform.SetParent(rt);
 			focused = rt;
-			index = 1;
 		}
 		public void UnFocus()
 		{

@@ -35,9 +35,9 @@ namespace DalbeNix.Core.DesignPatterns
         [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
         private static void OnBeforeSceneLoad()
         {
-            var assembly = System.Reflection.Assembly.Load("Assembly-CSharp");
+            var assembly = Load("Assembly-CSharp");
             if(assembly == null)
-                assembly = System.Reflection.Assembly.Load("Assembly-CSharp-firstpass");
+                assembly = Load("Assembly-CSharp-firstpass");
             if(assembly == null)
                 return;
             
@@ -52,6 +52,21 @@ namespace DalbeNix.Core.DesignPatterns
                 // The GameObject constructor adds the component, and that component's Awake
                 // assigns the static instance. It lasts for the whole run, across scene loads.
                 DontDestroyOnLoad(new GameObject($"SingletonAutoInitialize({derivedType.Name})", derivedType));
+            }
+        }
+
+        /// <summary>
+        /// The script assembly of that name, or null when the project has none.
+        /// </summary>
+        private static System.Reflection.Assembly Load(string _name)
+        {
+            try
+            {
+                return System.Reflection.Assembly.Load(_name);
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+                return null;
             }
         }
     }

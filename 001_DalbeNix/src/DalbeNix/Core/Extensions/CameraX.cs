@@ -26,7 +26,7 @@ namespace DalbeNix.Core.Extensions
         }
         public static bool LayerCullingIncludes(this Camera cam, int layerMask)
         {
-            return (cam.cullingMask & layerMask) > 0;
+            return (cam.cullingMask & layerMask) != 0;
         }
 
         public static bool LayerCullingIncludes(this Camera cam, string layer)

@@ -9,7 +9,7 @@ namespace DalbeNix.Core.Extensions
         {
             Color color = Color.white;
             // A missing '#' is added so bare hex such as FF8800 parses too.
-            if(s[0] != '#')
+            if(!s.StartsWith("#"))
             {
                 s = s.Insert(0, "#");
             }

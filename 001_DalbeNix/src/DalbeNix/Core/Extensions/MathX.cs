@@ -15,7 +15,7 @@ namespace DalbeNix.Core.Extensions
         {
             // Truncates toward zero, so negatives give a negative remainder: p=-7, d=2 gives q=-3,
             // r=-1.
-            var q = (int) (p / (float) d);
+            var q = p / d;
             r = p - (q * d);
             return q;
         }

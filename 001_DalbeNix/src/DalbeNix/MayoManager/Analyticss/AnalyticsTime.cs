@@ -27,5 +27,13 @@ namespace DalbeNix.MayoManager.Analyticss
 
             this.previousDateTimeNow = dateTimeNow;
         }
+
+        /// <summary>
+        /// The time spent in the background is not playtime.
+        /// </summary>
+        protected void OnApplicationFocus(bool _focus)
+        {
+            this.previousDateTimeNow = DateTime.Now;
+        }
     }
 }

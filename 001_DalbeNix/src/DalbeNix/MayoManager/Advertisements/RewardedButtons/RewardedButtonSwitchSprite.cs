@@ -82,8 +82,9 @@ namespace DalbeNix.MayoManager.Advertisements.RewardedButtons
 
         public void StartProgression(float _duration)
         {
-            showProgression = false;
+            showProgression = true;
             imageProgression.fillAmount = 0f;
+            progressionTween?.Kill();
             progressionTween = DOTween.To(() =>
             {
                 return imageProgression.fillAmount;
@@ -105,7 +106,7 @@ namespace DalbeNix.MayoManager.Advertisements.RewardedButtons
             {
                 showProgression = false;
                 imageProgression.fillAmount = 0f;
-                progressionTween.Kill();
+                progressionTween?.Kill();
             }
             button.enabled = true;
             if (spriteVideoAvailable != null)
@@ -125,7 +126,7 @@ namespace DalbeNix.MayoManager.Advertisements.RewardedButtons
         {
             if (rotateVideoNotAvailable)
             {
-                if (rotateTweener != null && rotateTweener.IsPlaying()) {
+                if (rotateTweener != null && rotateTweener.IsActive()) {
                     rotateTweener.Play();
                 }
                 else {
