@@ -79,7 +79,7 @@ namespace DalbeNix.AudioManager
             {
                 var randomIndex = Random.Range(0, _availableAudioClips.Count);
                 randomAudioClip = _availableAudioClips[randomIndex];
-            } while (randomAudioClip == _previousAudioClip && _availableAudioClips.Count > 1);
+            } while (randomAudioClip == _previousAudioClip && _availableAudioClips.Exists(clip => clip != _previousAudioClip));
 
             _availableAudioClips.Remove(randomAudioClip);
             _previousAudioClip = randomAudioClip;
