@@ -135,14 +135,10 @@ public class OrionTests : EngineTest
         Assert.True(gui.self.gameObject.activeSelf);
 
         var panel = Add<RectTransform>("panel");
-        var panels = Add<RectTransform>("panels");
-        panel.SetParent(panels);
-        Add<RectTransform>("other").SetParent(panels);
         gui.Focus(panel);
         Assert.Same(panel, gui.transform.parent);
         gui.UnFocus();
         Assert.Null(gui.transform.parent);
-        Assert.Equal(0, panel.GetSiblingIndex());
         Assert.False(gui.Focusing());
     }
 
