@@ -71,19 +71,19 @@ namespace DalbeNix.CameraManager
 			return this.managedCameras[_index];
 		}
 
-		public void AddManagedCamera(ManagedCamera _managedVirtualCameraBase)
+		public void AddManagedCamera(ManagedCamera _managedCamera)
 		{
-			if (_managedVirtualCameraBase && this.managedCameras != null && !this.managedCameras.Contains(_managedVirtualCameraBase))
+			if (_managedCamera && this.managedCameras != null && !this.managedCameras.Contains(_managedCamera))
 			{
-				this.managedCameras.Add(_managedVirtualCameraBase);
+				this.managedCameras.Add(_managedCamera);
 			}
 		}
 
-		public void RemoveManagedCamera(ManagedCamera _managedVirtualCameraBase)
+		public void RemoveManagedCamera(ManagedCamera _managedCamera)
 		{
-			if (_managedVirtualCameraBase && this.managedCameras != null && this.managedCameras.Contains(_managedVirtualCameraBase))
+			if (_managedCamera && this.managedCameras != null && this.managedCameras.Contains(_managedCamera))
 			{
-				this.managedCameras.Remove(_managedVirtualCameraBase);
+				this.managedCameras.Remove(_managedCamera);
 			}
 		}
 
@@ -189,12 +189,12 @@ namespace DalbeNix.CameraManager
 
 		protected float DurationFromSpeed(ManagedCamera _managedCamera, float _speed, float _maxDuration)
 		{
-			float num = (_speed > 0.1f) ? (_managedCamera.transform.position - this.transform.position).magnitude : 100f;
+			float distance = (_speed > 0.1f) ? (_managedCamera.transform.position - this.transform.position).magnitude : 100f;
 			if (_maxDuration > 0f)
 			{
-				return Mathf.Min(_maxDuration, num / _speed);
+				return Mathf.Min(_maxDuration, distance / _speed);
 			}
-			return num / _speed;
+			return distance / _speed;
 		}
 
         public Shake ShakePlay(Shake _shake)

@@ -115,10 +115,10 @@ namespace DalbeNix.CameraManager
         {
             float half = (_end - _start) * .5f;
             float recBase = 1f / (_end - half);
-            float sin = _value * recBase;
-            float pow = Mathf.Sin(half * (sin * sin));
+            float scaled = _value * recBase;
+            float offset = Mathf.Sin(half * (scaled * scaled));
 
-            return _start + pow;
+            return _start + offset;
         }
 
         private Vector3 AdjustExtents(Vector3 _extents, SmoothTypes _smooth)
@@ -155,7 +155,7 @@ namespace DalbeNix.CameraManager
             return _extents;
         }
 
-        private Vector3 ApplyNoise(Vector3 _target, Vector3 _amplitude)
+        private Vector3 ApplyNoise(Vector3 _seed, Vector3 _amplitude)
         {
             float x = Time.time * speed;
             Vector3 vector;
@@ -164,16 +164,16 @@ namespace DalbeNix.CameraManager
             {
                 case NoiseTypes.Perlin:
                     vector = new Vector3(
-                        Mathf.PerlinNoise(_target.x, x) * 2f - 1f,
-                        Mathf.PerlinNoise(_target.y, x) * 2f - 1f,
-                        Mathf.PerlinNoise(_target.z, x) * 2f - 1f);
+                        Mathf.PerlinNoise(_seed.x, x) * 2f - 1f,
+                        Mathf.PerlinNoise(_seed.y, x) * 2f - 1f,
+                        Mathf.PerlinNoise(_seed.z, x) * 2f - 1f);
                     break;
 
                 case NoiseTypes.Sin:
                     vector = new Vector3(
-                        Mathf.Sin(x + _target.x),
-                        Mathf.Sin(x + _target.y),
-                        Mathf.Sin(x + _target.z));
+                        Mathf.Sin(x + _seed.x),
+                        Mathf.Sin(x + _seed.y),
+                        Mathf.Sin(x + _seed.z));
                     break;
 
                 default:
