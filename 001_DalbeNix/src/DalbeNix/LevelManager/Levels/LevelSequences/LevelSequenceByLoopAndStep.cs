@@ -38,7 +38,7 @@ namespace DalbeNix.LevelManager.Levels.LevelSequences
             /// <returns> The level data at the specified index in this step. </returns>
             public LevelData GetLevel(int _index, int _seed)
             {
-                var levels = ShuffleOrdered(m_levels.Select(level => level).ToList(), _seed);
+                var levels = ShuffleOrdered(m_levels.ToList(), _seed);
                 return levels[_index % levels.Count];
             }
 
@@ -157,11 +157,11 @@ namespace DalbeNix.LevelManager.Levels.LevelSequences
                 levelDatas.Add(sceneDefaultLevelData);
 
 
-            foreach (var levelsData in m_loops.Select(loop => loop.GetStep(0)))
+            foreach (var step in m_loops.Select(loop => loop.GetStep(0)))
             {
-                for (int i = 0; i < levelsData.LevelCount; i++)
+                for (int i = 0; i < step.LevelCount; i++)
                 {
-                    var levelData = levelsData.GetLevel(i);
+                    var levelData = step.GetLevel(i);
                     if (!(levelData is SceneLevelData sceneLevelData)) continue;
                     levelDatas.Add(sceneLevelData);
                 }

@@ -309,8 +309,7 @@ namespace DalbeNix.LevelManager.Levels.LevelSequences
                     return null;
                 }
 
-                LevelData level = m_levels[_index];
-                return level;
+                return m_levels[_index];
             }
 
             public void SetStartIndex(int _index)
