@@ -13,48 +13,48 @@ namespace DalbeNix.TouchInput
 			{
 				return;
 			}
-			Touch touch = Input.GetTouch(0);
-			Touch touch2 = Input.GetTouch(1);
-			Vector2 vector = touch.position - touch.deltaPosition;
-			Vector2 vector2 = touch2.position - touch2.deltaPosition;
+			Touch firstTouch = Input.GetTouch(0);
+			Touch secondTouch = Input.GetTouch(1);
+			Vector2 firstPrevious = firstTouch.position - firstTouch.deltaPosition;
+			Vector2 secondPrevious = secondTouch.position - secondTouch.deltaPosition;
 			// Distance and angle between the two fingers, each against the frame before; a change
 			// under its threshold counts as none.
-			PinchDetector.pinchDistance = Vector2.Distance(touch.position, touch2.position);
-			float num = PinchDetector.pinchDistance - Vector2.Distance(vector, vector2);
-			if (Mathf.Abs(num) > minPinchDistance)
+			PinchDetector.pinchDistance = Vector2.Distance(firstTouch.position, secondTouch.position);
+			float distanceChange = PinchDetector.pinchDistance - Vector2.Distance(firstPrevious, secondPrevious);
+			if (Mathf.Abs(distanceChange) > minPinchDistance)
 			{
-				PinchDetector.pinchDistanceDelta = num * pinchRatio;
+				PinchDetector.pinchDistanceDelta = distanceChange * pinchRatio;
 			}
-			PinchDetector.turnAngle = PinchDetector.Angle(touch.position, touch2.position);
+			PinchDetector.turnAngle = PinchDetector.Angle(firstTouch.position, secondTouch.position);
 			// Wrapped into -pi..pi, so that crossing the 0 / 2 pi line is a small turn.
-			float num2 = Mathf.Repeat(PinchDetector.turnAngle - PinchDetector.Angle(vector, vector2) + 3.1415927f, 6.2831855f) - 3.1415927f;
-			if (Mathf.Abs(num2) > minTurnAngle)
+			float angleChange = Mathf.Repeat(PinchDetector.turnAngle - PinchDetector.Angle(firstPrevious, secondPrevious) + Mathf.PI, Mathf.PI * 2f) - Mathf.PI;
+			if (Mathf.Abs(angleChange) > minTurnAngle)
 			{
-				PinchDetector.turnAngleDelta = num2 * pinchTurnRatio;
+				PinchDetector.turnAngleDelta = angleChange * pinchTurnRatio;
 			}
 		}
 
 		private static float Angle(Vector2 pos1, Vector2 pos2)
 		{
-			float num = pos2.x - pos1.x;
-			float num2 = pos2.y - pos1.y;
-			float num3 = Mathf.Sqrt(num * num + num2 * num2);
+			float dx = pos2.x - pos1.x;
+			float dy = pos2.y - pos1.y;
+			float length = Mathf.Sqrt(dx * dx + dy * dy);
 			// Coincident points have no direction, so zero is returned rather than dividing by
 			// zero.
-			if (num3 == 0f)
+			if (length == 0f)
 			{
 				return 0f;
 			}
-			float num4 = Mathf.Acos(num / num3);
+			float angle = Mathf.Acos(dx / length);
 			// Acos alone covers only 0 to pi, so a negative y is mirrored to span 0 to 2 pi.
-			if (num2 < 0f)
+			if (dy < 0f)
 			{
-				return 6.2831855f - num4;
+				return Mathf.PI * 2f - angle;
 			}
-			return num4;
+			return angle;
 		}
 
-		private const float pinchTurnRatio = 1.5707964f;
+		private const float pinchTurnRatio = Mathf.PI / 2f;
 
 		private const float minTurnAngle = 0.1f;
 
