@@ -42,11 +42,11 @@ namespace DalbeNix.Orion
 			width = self.sizeDelta.x;
 			for (int i = 0; i < transform.childCount; ++i)
 			{
-				object[] caster = transform.GetChild(i).GetComponents(typeof(Agent));
-				for (int j = 0; j < caster.Length; j++)
+				object[] agents = transform.GetChild(i).GetComponents(typeof(Agent));
+				for (int j = 0; j < agents.Length; j++)
 				{
-					Agent a = (Agent)caster[j];
-					a.Load();
+					Agent agent = (Agent)agents[j];
+					agent.Load();
 				}
 			}
 			Orion.Scan(FindObjectsOfType<MonoBehaviour>());
@@ -80,7 +80,7 @@ namespace DalbeNix.Orion
 		}
 		public void Log(string log, string trace, LogType type = LogType.Log)
 		{
-			GameObject obj = (GameObject)Instantiate(logAgent, logsHolder);
+			GameObject obj = Instantiate(logAgent, logsHolder);
 			TMP_Text text = obj.transform.GetChild(0).gameObject.GetComponent<TMP_Text>();
 			logs.Add(text);
 			string temp = "[" + type + "] " + log;
@@ -128,12 +128,11 @@ namespace DalbeNix.Orion
 			minions.Clear();
 			LayoutRebuilder.ForceRebuildLayoutImmediate(agentsPanel);
 		}
-		public Agent Agent(MonoBehaviour m, string f, Orion.Command attribute)
+		public Agent Agent(MonoBehaviour mono, string field, Orion.Command attribute)
 		{
-			GameObject mO = Instantiate(minionAgent, agentsPanel);
-			Minion agent = mO.GetComponent<Minion>();
-			agent.target = m;
-			agent.field = f;
+			Minion agent = Instantiate(minionAgent, agentsPanel).GetComponent<Minion>();
+			agent.target = mono;
+			agent.field = field;
 			agent.command = attribute;
 			agent.Load();
 			minions.Add(agent);
@@ -184,8 +183,7 @@ namespace DalbeNix.Orion
 		}
 		public void Destroy(Agent a)
 		{
-			GameObject g = (GameObject)a.gameObject;
-			Destroy(g);
+			Destroy(a.gameObject);
 		}
 		public bool Focusing()
 		{
