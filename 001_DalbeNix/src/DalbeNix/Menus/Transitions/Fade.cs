@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.InteropServices;
 using DG.Tweening;
 using UnityEngine;
 
@@ -18,7 +17,7 @@ namespace DalbeNix.Menus.Transitions
 		[SerializeField] private AnimationCurve _curve;
 		
 		
-		public override void Play(Menu menu, [Optional] Action callback) 
+		public override void Play(Menu menu, Action callback = null) 
             => StartCoroutine(Fading(menu.Animator.MenuCanvasGroup, _duration, _fromAlpha, _toAlpha, _curve, callback));
 		
 		public override void SetToFrom(Menu menu) 
@@ -31,7 +30,7 @@ namespace DalbeNix.Menus.Transitions
 		/// Alpha is set to the start value first, so every play runs from-to even if the panel was
 		/// left mid-fade. onEnd fires only after the tween finishes.
 		/// </summary>
-		public static IEnumerator Fading(CanvasGroup canvasGroup, float duration, float from, float to, AnimationCurve curve, [Optional] Action onEnd)
+		public static IEnumerator Fading(CanvasGroup canvasGroup, float duration, float from, float to, AnimationCurve curve, Action onEnd = null)
 		{
 			canvasGroup.alpha = from;
 			

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.InteropServices;
 using DG.Tweening;
 using UnityEngine;
 
@@ -19,7 +18,7 @@ namespace DalbeNix.Menus.Transitions
 		/// Throws with the menu named in the message, rather than failing later inside the
 		/// coroutine with no context.
 		/// </summary>
-		public override void Play(Menu menu, [Optional] Action callback)
+		public override void Play(Menu menu, Action callback = null)
 		{
 			if (menu.Animator.MenuContainer == null)
 				throw new Exception($"In {menu} => MenuContainer is null");
@@ -47,7 +46,7 @@ namespace DalbeNix.Menus.Transitions
 		/// The position is set to from before tweening because DOAnchorPos starts from the current
 		/// position. Without this, a replay would begin wherever the panel last stopped.
 		/// </summary>
-		public static IEnumerator Moving(RectTransform rect, float duration, Vector2 from, Vector2 to, AnimationCurve curve, [Optional] Action onEnd)
+		public static IEnumerator Moving(RectTransform rect, float duration, Vector2 from, Vector2 to, AnimationCurve curve, Action onEnd = null)
 		{
 			rect.anchoredPosition = from;
 			

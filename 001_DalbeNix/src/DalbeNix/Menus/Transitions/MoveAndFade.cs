@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 using DG.Tweening;
 using UnityEngine;
 
@@ -12,7 +11,7 @@ namespace DalbeNix.Menus.Transitions
 	{
 		[SerializeField] private MoveFadeProperties _moveFadeProperties;
          
-		public override void Play(Menu menu, [Optional] Action callback)
+		public override void Play(Menu menu, Action callback = null)
 		{
 			if (menu.Animator.MenuContainer == null)
 				throw new Exception($"In {menu} => MenuContainer is null");
@@ -38,7 +37,7 @@ namespace DalbeNix.Menus.Transitions
 			menu.Animator.MenuCanvasGroup.alpha = _moveFadeProperties.ToAlpha;
 		}
 
-		public static IEnumerator MoveAndFading(Body body, MoveFadeProperties properties, [Optional] Action onEnd)
+		public static IEnumerator MoveAndFading(Body body, MoveFadeProperties properties, Action onEnd = null)
 		{
 			body.MenuContainer.anchoredPosition = properties.FromPosition;
 			body.MenuCanvasGroup.alpha = properties.FromAlpha;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.InteropServices;
 using DG.Tweening;
 using UnityEngine;
 
@@ -11,7 +10,7 @@ namespace DalbeNix.Menus.Transitions
 	{
 		[SerializeField] private PopProperties _popProperties;
 		
-		public override void Play(Menu menu, [Optional] Action callback) 
+		public override void Play(Menu menu, Action callback = null) 
 			=> StartCoroutine(Poping(menu.Animator, _popProperties, callback));
 
 		public override void SetToFrom(Menu menu)
@@ -30,7 +29,7 @@ namespace DalbeNix.Menus.Transitions
 		/// Scale and alpha are reset to their start values so the pop always plays from the
 		/// configured state.
 		/// </summary>
-		public static IEnumerator Poping(Body body, PopProperties properties, [Optional] Action onEnd)
+		public static IEnumerator Poping(Body body, PopProperties properties, Action onEnd = null)
 		{
 			body.MenuContainer.localScale = properties.FromScale;
 			body.MenuCanvasGroup.alpha = properties.FromAlpha;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.InteropServices;
 using DG.Tweening;
 using UnityEngine;
 
@@ -17,7 +16,7 @@ namespace DalbeNix.Menus.Transitions
 		[SerializeField] private Vector3 _from;
 		[SerializeField] private Vector3 _to;
 		
-		public override void Play(Menu menu, [Optional] Action callback) 
+		public override void Play(Menu menu, Action callback = null) 
 			=> StartCoroutine(Scaling(menu.Animator.MenuContainer, _duration, _from, _to, _curve, callback));
 
 		public override void SetToFrom(Menu menu) => menu.Animator.MenuContainer.localScale = _from;
@@ -28,7 +27,7 @@ namespace DalbeNix.Menus.Transitions
 		/// Takes any Transform, not only a RectTransform. Scale is set to from first so the tween
 		/// always starts there, and onEnd runs after it completes.
 		/// </summary>
-		public static IEnumerator Scaling(Transform transform, float duration, Vector3 from, Vector3 to, AnimationCurve curve, [Optional] Action onEnd)
+		public static IEnumerator Scaling(Transform transform, float duration, Vector3 from, Vector3 to, AnimationCurve curve, Action onEnd = null)
 		{
 			transform.localScale = from;
 			

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.InteropServices;
 using UnityEngine;
 
 namespace DalbeNix.Menus.Transitions
@@ -10,7 +9,7 @@ namespace DalbeNix.Menus.Transitions
 	/// </summary>
 	public abstract class Transition : ScriptableObject
 	{
-		public abstract void Play(Menu menu, [Optional] Action callback);
+		public abstract void Play(Menu menu, Action callback = null);
 
 		public abstract void SetToFrom(Menu menu);
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.InteropServices;
 using UnityEngine;
 
 namespace DalbeNix.Menus.Transitions
@@ -11,7 +10,7 @@ namespace DalbeNix.Menus.Transitions
 		[SerializeField] private float duration;
 		
 		
-		public override void Play(Menu menu, [Optional] Action callback) 
+		public override void Play(Menu menu, Action callback = null) 
 			=> StartCoroutine(Waiting(duration, callback));
 		
 		/// <summary>
