@@ -56,7 +56,7 @@ namespace DalbeNix.MobileInputs
 			{
 				float angle = (float)(Math.Atan2((start.y - end.y), (end.x - start.x)) * 180 / Math.PI + 90);
 				if (angle < 0)
-					angle = 360F - (float)(Math.Abs(angle) % 360);
+					angle = 360F - Math.Abs(angle) % 360;
 				return angle;
 			}
 			public float Length()
@@ -143,15 +143,13 @@ namespace DalbeNix.MobileInputs
 		{
 			float x = cPosition.x - pFingerPosition.x;
 			float y = cPosition.y - pFingerPosition.y;
-			Vector2 temp = new Vector2(x, y);
-			return temp;
+			return new Vector2(x, y);
 		}
 		private static Vector2 GetCurrentMovement()
 		{
 			float x = position.x - pFingerPosition.x;
 			float y = position.y - pFingerPosition.y;
-			Vector2 temp = new Vector2(x, y);
-			return temp;
+			return new Vector2(x, y);
 		}
 		private static void Down(Vector2 pos = new Vector2())
 		{
