@@ -21,13 +21,13 @@ namespace DalbeNix.Chronos
 
         private void OnEnable()
 		{
-			Chronos.OnTimeScaleChanged += new Chronos.TimeScaleChanged(this.Chronos_OnTimeScaleChanged);
+			Chronos.OnTimeScaleChanged += this.Chronos_OnTimeScaleChanged;
 			this.Chronos_OnTimeScaleChanged(Chronos.TimeScale);
 		}
 
 		private void OnDisable()
 		{
-			Chronos.OnTimeScaleChanged -= new Chronos.TimeScaleChanged(this.Chronos_OnTimeScaleChanged);
+			Chronos.OnTimeScaleChanged -= this.Chronos_OnTimeScaleChanged;
 		}
 
 		private void Chronos_OnTimeScaleChanged(float timeScale)

@@ -36,20 +36,20 @@ namespace DalbeNix.Core.Extensions
         public static T FindClosestObjectsOfType<T>(Vector3 center) where T : Component
         {
             // Scans every active T in loaded scenes on each call; returns null when none exist.
-            T[] es = GameObject.FindObjectsOfType<T>();
+            T[] objects = GameObject.FindObjectsOfType<T>();
             
             float minDistance = Mathf.Infinity;
             T closestObject = null;
 
-            foreach (T es_Unit in es)
+            foreach (T candidate in objects)
             {
-                float distance = Vector3.Distance(es_Unit.transform.position, center);
+                float distance = Vector3.Distance(candidate.transform.position, center);
 
                 // Strict less-than: on a tie the first one found is kept.
                 if (distance < minDistance)
                 {
                     minDistance = distance;
-                    closestObject = es_Unit;
+                    closestObject = candidate;
                 }
             }
 

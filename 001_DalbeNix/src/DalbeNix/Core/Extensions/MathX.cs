@@ -24,8 +24,8 @@ namespace DalbeNix.Core.Extensions
         public static int PGCD(int A, int B)
         {
             // Larger operand first. E.g. 12 and 18: 18%12=6, 12%6=0, result 6; (5,0) gives 5.
-            int a = (int)Mathf.Max(A, B);
-            int b = (int)Mathf.Min(A, B);
+            int a = Mathf.Max(A, B);
+            int b = Mathf.Min(A, B);
             while (b != 0)
             {
                 int rest = a % b;

@@ -17,13 +17,13 @@ namespace DalbeNix.Core.Helpers
 
         
         static float ratio;
-        static float b_ratio;
+        static float resolutionDownScale;
         public static float Ratio { get { return ratio; } }
         
         public static event System.Action OnRatioChanged = delegate{};
         
         public static float PxPerCm => ResolutionDpi / inchToCm * ResolutionDownScale;
-        public static float ResolutionDownScale => b_ratio;
+        public static float ResolutionDownScale => resolutionDownScale;
         public static float ResolutionDpi => Screen.dpi > 0f ? Screen.dpi : fallbackDpi;
         public static float FixedTargetDpi => ResolutionDpi * ResolutionDownScale;
         /// <summary>
@@ -55,7 +55,7 @@ namespace DalbeNix.Core.Helpers
         /// </summary>
         static void Manage()
         {
-            b_ratio = Screen.currentResolution.width > 0 ? (float)Screen.width / Screen.currentResolution.width : 1f;
+            resolutionDownScale = Screen.currentResolution.width > 0 ? (float)Screen.width / Screen.currentResolution.width : 1f;
 
             float newRatio = (float)Screen.height / Screen.width;
             if (!Mathf.Approximately(newRatio, ratio))
