@@ -43,27 +43,27 @@ public class NiceToggle : MonoBehaviour
 
 	private float position;
 
-	private float p;
+	private float progress;
 
 	public void Update()
 	{
-		p = Mathf.MoveTowards(p, value ? 1f : 0f, 4f * Time.unscaledDeltaTime);
+		progress = Mathf.MoveTowards(progress, value ? 1f : 0f, 4f * Time.unscaledDeltaTime);
 		Refresh();
 	}
 
 	public void Teleport()
 	{
-		p = value ? 1f : 0f;
+		progress = value ? 1f : 0f;
 		Refresh();
 	}
 
 	public void Refresh()
 	{
 		offset = (backRT.rect.width - centerRT.rect.width) / 2f;
-		position = Mathf.Lerp(-offset, offset, p);
+		position = Mathf.Lerp(-offset, offset, progress);
 		centerRT.anchoredPosition = new Vector2(position, centerRT.anchoredPosition.y);
-		backColor = Color.Lerp(falseSet.backColor, trueSet.backColor, p);
-		textColor = Color.Lerp(falseSet.textColor, trueSet.textColor, p);
+		backColor = Color.Lerp(falseSet.backColor, trueSet.backColor, progress);
+		textColor = Color.Lerp(falseSet.textColor, trueSet.textColor, progress);
 		backImage.color = backColor;
 		text.color = textColor;
 		text.text = value ? trueSet.text : falseSet.text;

@@ -19,5 +19,5 @@ public class MayoEditorSettings : Attribute
 
 	public string SettingName;
 
-	public MayoEditorSettings.ExcludedGameState IsReadable;
+	public ExcludedGameState IsReadable;
 }

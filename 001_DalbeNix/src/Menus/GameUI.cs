@@ -12,7 +12,6 @@ namespace Menus
 		private TextMeshProUGUI  currentLevelText;
 		[SerializeField]
 		private TextMeshProUGUI opponentName;
-		[SerializeField]
 		public Button restartButton;
 		public GameObject tutoBG;
 		public GameObject inputs;
