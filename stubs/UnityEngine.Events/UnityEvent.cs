@@ -19,12 +19,6 @@ namespace UnityEngine.Events
 
         protected void Add(Delegate call) => listeners.Add(call);
 
-        protected void Remove(Delegate call)
-        {
-            int index = listeners.FindLastIndex(l => l.Equals(call));
-            if (index >= 0) listeners.RemoveAt(index);
-        }
-
         protected IEnumerable<T> Calls<T>() where T : Delegate => listeners.ToArray().Cast<T>();
 
         object IRemappable.CloneRemapped(Dictionary<Object, Object> map)
@@ -42,7 +36,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
         public void Invoke()
         {
             foreach (var call in Calls<UnityAction>()) call();
@@ -53,7 +46,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
         public void Invoke(T0 arg0)
         {
             foreach (var call in Calls<UnityAction<T0>>()) call(arg0);

@@ -22,7 +22,6 @@ namespace UnityEngine.SceneManagement
     public struct LoadSceneParameters
     {
         public LoadSceneMode loadSceneMode;
-        public LoadSceneParameters(LoadSceneMode mode) { loadSceneMode = mode; }
     }
 
     internal sealed class SceneData
@@ -32,7 +31,6 @@ namespace UnityEngine.SceneManagement
         public string name;
         public string path;
         public int buildIndex = -1;
-        public bool isLoaded = true;
         public readonly List<GameObject> roots = new List<GameObject>();
     }
 
@@ -48,7 +46,6 @@ namespace UnityEngine.SceneManagement
         public string name => m_Data?.name;
         public string path => m_Data?.path;
         public int buildIndex => m_Data?.buildIndex ?? -1;
-        public bool isLoaded => m_Data != null && m_Data.isLoaded;
 
         public GameObject[] GetRootGameObjects() => m_Data == null ? new GameObject[0] : m_Data.roots.Where(g => !g.m_Destroyed).ToArray();
 
@@ -77,7 +74,6 @@ namespace UnityEngine.SceneManagement
         private static (int index, LoadSceneMode mode)? pendingLoad;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
 
         public static int sceneCountInBuildSettings => buildScenes.Count;
 
@@ -98,7 +94,6 @@ namespace UnityEngine.SceneManagement
             building = null;
             dontDestroyOnLoad = null;
             sceneLoaded = null;
-            sceneUnloaded = null;
             active = new SceneData { name = "Untitled", path = "" };
             loaded.Add(active);
         }
@@ -230,7 +225,7 @@ namespace UnityEngine.SceneManagement
             return false;
         }
 
-        /// <summary>Called by the player loop: the pending LoadScene, then the async operations.</summary>
+        /// <summary>Called by the player loop: runs the pending LoadScene, if any.</summary>
         internal static void ProcessPendingLoad()
         {
             if (pendingLoad == null) return;
@@ -279,10 +274,8 @@ namespace UnityEngine.SceneManagement
         private static void Unload(SceneData data)
         {
             foreach (var root in data.roots.ToArray()) PlayerLoop.DestroyNow(root);
-            data.isLoaded = false;
             loaded.Remove(data);
             if (active == data) active = loaded.FirstOrDefault();
-            sceneUnloaded?.Invoke(new Scene(data));
         }
     }
 }
@@ -297,7 +290,6 @@ namespace UnityEngine
         private float m_Progress;
 
         public bool allowSceneActivation = true;
-        public event Action<AsyncOperation> completed;
 
         internal AsyncOperation(Action complete, bool waitsForActivation)
         {
@@ -320,7 +312,6 @@ namespace UnityEngine
             m_Complete();
             m_Progress = 1f;
             isDone = true;
-            completed?.Invoke(this);
         }
     }
 }

@@ -159,12 +159,6 @@ namespace UnityEngine
         WorldSpace = 2
     }
 
-    [RequireComponent(typeof(RectTransform))]
-    public sealed partial class Canvas : Behaviour
-    {
-        public RenderMode renderMode { get; set; }
-    }
-
     public sealed partial class CanvasGroup : Behaviour
     {
         [SerializeField] private float m_Alpha = 1f;

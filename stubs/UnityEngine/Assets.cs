@@ -39,8 +39,5 @@ namespace UnityEngine
     public partial class Camera : Behaviour
     {
         public int cullingMask = -1;
-
-        /// <summary>The first enabled camera tagged MainCamera.</summary>
-        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
     }
 }

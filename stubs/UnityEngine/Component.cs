@@ -30,11 +30,7 @@ namespace UnityEngine
             set => m_GameObject.tag = value;
         }
 
-        public bool CompareTag(string tag) => m_GameObject.tag == tag;
-
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => m_GameObject.TryGetComponent(out component);
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public Component[] GetComponents(Type type) => m_GameObject.GetComponents(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
@@ -78,8 +74,6 @@ namespace UnityEngine
         {
             if (routine != null) Coroutines.Stop(routine);
         }
-
-        public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
 
         public void StopAllCoroutines() => Coroutines.StopAll(this);
 

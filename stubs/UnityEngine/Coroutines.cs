@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): coroutines and what they can wait for (null or a
 // number for a frame, WaitForSeconds on scaled time, nested routines, other coroutines, async
-// operations, custom instructions, the fixed step and the end of the frame).
+// operations, custom instructions and the end of the frame).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,15 +16,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float m_Seconds;
-        public WaitForSecondsRealtime(float time) { m_Seconds = time; }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     /// <summary>Waited on each frame until keepWaiting turns false.</summary>
     public abstract class CustomYieldInstruction : IEnumerator
@@ -74,12 +66,6 @@ namespace UnityEngine
         }
 
         internal static void Stop(Coroutine coroutine) => Finish(coroutine);
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var coroutine in running.Where(c => c.m_Owner == owner && c.m_Routine == routine).ToList())
-                Finish(coroutine);
-        }
 
         internal static void StopAll(MonoBehaviour owner)
         {
@@ -138,7 +124,6 @@ namespace UnityEngine
                 coroutine.m_ResumeTime = wait switch
                 {
                     WaitForSeconds seconds => Time.timeAsDouble + seconds.m_Seconds,
-                    WaitForSecondsRealtime realtime => Time.unscaledTimeAsDouble + realtime.m_Seconds,
                     _ => 0
                 };
                 return;
@@ -149,14 +134,10 @@ namespace UnityEngine
         {
             switch (coroutine.m_Wait)
             {
-                case WaitForFixedUpdate _:
-                    return phase == Phase.Fixed;
                 case WaitForEndOfFrame _:
                     return phase == Phase.EndOfFrame;
                 case WaitForSeconds _:
                     return phase == Phase.Update && Time.timeAsDouble + 1e-9 >= coroutine.m_ResumeTime;
-                case WaitForSecondsRealtime _:
-                    return phase == Phase.Update && Time.unscaledTimeAsDouble + 1e-9 >= coroutine.m_ResumeTime;
                 case Coroutine other:
                     return phase == Phase.Update && other.m_Done;
                 case AsyncOperation operation:

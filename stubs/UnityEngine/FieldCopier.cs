@@ -25,7 +25,7 @@ namespace UnityEngine
                 foreach (var field in t.GetFields(Flags))
                 {
                     if (!IsSerialized(field)) continue;
-                    if (!TryClone(field.GetValue(from), field.FieldType, map, depth, out object value)) continue;
+                    if (!TryClone(field.GetValue(from), map, depth, out object value)) continue;
                     field.SetValue(to, value);
                 }
             }
@@ -39,7 +39,7 @@ namespace UnityEngine
         private static bool IsSerializableClass(Type type) =>
             type.IsDefined(typeof(SerializableAttribute), false) && !(type.Namespace ?? "").StartsWith("System");
 
-        private static bool TryClone(object value, Type declared, Dictionary<Object, Object> map, int depth, out object result)
+        private static bool TryClone(object value, Dictionary<Object, Object> map, int depth, out object result)
         {
             result = value;
             if (value == null || depth > 10) return value == null;
@@ -60,7 +60,7 @@ namespace UnityEngine
                 var source = (Array)value;
                 var copy = Array.CreateInstance(type.GetElementType(), source.Length);
                 for (int i = 0; i < source.Length; i++)
-                    if (TryClone(source.GetValue(i), type.GetElementType(), map, depth + 1, out object element))
+                    if (TryClone(source.GetValue(i), map, depth + 1, out object element))
                         copy.SetValue(element, i);
                 result = copy;
                 return true;
@@ -69,7 +69,7 @@ namespace UnityEngine
             {
                 var copy = (IList)Activator.CreateInstance(type);
                 foreach (var item in (IList)value)
-                    copy.Add(TryClone(item, type.GetGenericArguments()[0], map, depth + 1, out object element) ? element : null);
+                    copy.Add(TryClone(item, map, depth + 1, out object element) ? element : null);
                 result = copy;
                 return true;
             }

@@ -19,8 +19,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -35,7 +33,6 @@ namespace UnityEngine
         }
 
         public Transform transform => m_Transform;
-        public GameObject gameObject => this;
         public bool activeSelf => m_ActiveSelf;
 
         public bool activeInHierarchy
@@ -50,8 +47,6 @@ namespace UnityEngine
 
         public Scene scene => new Scene(m_Transform.root.gameObject.m_Scene);
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value) return;
@@ -65,7 +60,7 @@ namespace UnityEngine
         public Component AddComponent(Type componentType)
         {
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                foreach (var required in new[] { require.m_Type0, require.m_Type1 })
                     if (required != null && GetComponent(required) == null && !required.IsAbstract)
                         AddComponent(required);
             return AttachComponent(componentType, true);

@@ -67,24 +67,12 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)Clone(original, parent, worldPositionStays, null, null);
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Clone(original, null, false, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Clone(original, parent, false, position, rotation);
-
-        public static Object Instantiate(Object original) => Clone(original, null, false, null, null);
-
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, null);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
 
         /// <summary>Components and objects of the loaded scenes whose object is active.</summary>
         public static Object[] FindObjectsOfType(Type type)
@@ -160,10 +148,5 @@ namespace UnityEngine
 
             return dst;
         }
-    }
-
-    public enum HideFlags
-    {
-        None = 0
     }
 }

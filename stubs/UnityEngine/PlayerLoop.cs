@@ -124,7 +124,7 @@ namespace UnityEngine
                 {
                     if (go.activeInHierarchy)
                     {
-                        if (!(!component.m_Awoken && IsDeferred(component))) Wake(component);
+                        if (component.m_Awoken || !IsDeferred(component)) Wake(component);
                     }
                     else
                     {
